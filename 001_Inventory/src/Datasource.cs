@@ -1,0 +1,177 @@
+using System;
+using System.Data;
+using System.Data.Odbc;
+using System.Windows.Forms;
+
+namespace Inventory
+{
+	/// <summary>
+	/// Summary description for Datasource.
+	/// </summary>
+	public class Datasource
+	{
+		private OdbcConnection odbcc = new OdbcConnection();
+		private bool connected;
+
+        public DataTable GetData(string sql)
+		{
+			DataTable dataTable = new DataTable();
+
+			try
+			{
+				OdbcDataAdapter odbcda = new OdbcDataAdapter(sql, odbcc);
+				odbcda.Fill(dataTable);
+			}
+			catch (Exception ex)
+			{
+				MessageBox.Show("" + ex.Message + "\n\nContact support@helpdesk.example to correct this error.", "Inventory 2 - Read Data Error");
+			}
+
+			return dataTable;
+		}
+
+		public DataTable GetData(string sql, params object[] values)
+		{
+			DataTable dataTable = new DataTable();
+
+			try
+			{
+				OdbcDataAdapter odbcda = new OdbcDataAdapter(CreateCommand(sql, values));
+				odbcda.Fill(dataTable);
+			}
+			catch (Exception ex)
+			{
+				MessageBox.Show("" + ex.Message + "\n\nContact support@helpdesk.example to correct this error.", "Inventory 2 - Read Data Error");
+			}
+
+			return dataTable;
+		}
+
+		public bool ExecSQL(string sql)
+		{
+			OdbcCommand odbcc_ = new OdbcCommand();
+			odbcc_.Connection = odbcc;
+			odbcc_.CommandType = CommandType.Text;
+			odbcc_.CommandText = sql;
+
+            try
+            {
+                int N = odbcc_.ExecuteNonQuery();
+                if (N == 0)
+                    return false;
+            }
+            catch (OdbcException odbce)
+            {
+                MessageBox.Show("" + odbce.Message + "\n\nContact support@helpdesk.example to correct this error.", "Inventory 2 - Write Data Error");
+                return false;
+            }
+
+            return true;
+		}
+
+		public bool ExecSQL(string sql, params object[] values)
+		{
+			OdbcCommand odbcc_ = CreateCommand(sql, values);
+
+            try
+            {
+                int N = odbcc_.ExecuteNonQuery();
+                if (N == 0)
+                    return false;
+            }
+            catch (OdbcException odbce)
+            {
+                MessageBox.Show("" + odbce.Message + "\n\nContact support@helpdesk.example to correct this error.", "Inventory 2 - Write Data Error");
+                return false;
+            }
+
+            return true;
+		}
+
+		public object ExecScalar(string sql)
+		{
+			OdbcCommand odbcc_ = new OdbcCommand();
+			odbcc_.Connection = odbcc;
+			odbcc_.CommandType = CommandType.Text;
+			odbcc_.CommandText = sql;
+			object o;
+            try
+            {
+                o = odbcc_.ExecuteScalar();
+            }
+            catch (OdbcException odbce)
+            {
+                MessageBox.Show("" + odbce.ToString(), "Reading Data!");
+                return 0;
+            }
+
+            return o;
+		}
+
+		public object ExecScalar(string sql, params object[] values)
+		{
+			OdbcCommand odbcc_ = CreateCommand(sql, values);
+			object o;
+            try
+            {
+                o = odbcc_.ExecuteScalar();
+            }
+            catch (OdbcException odbce)
+            {
+                MessageBox.Show("" + odbce.ToString(), "Reading Data!");
+                return 0;
+            }
+
+            return o;
+		}
+
+		private OdbcCommand CreateCommand(string sql, object[] values)
+		{
+			OdbcCommand odbcc_ = new OdbcCommand();
+			odbcc_.Connection = odbcc;
+			odbcc_.CommandType = CommandType.Text;
+			odbcc_.CommandText = sql;
+
+			if (values != null)
+			{
+				foreach (object value in values)
+					odbcc_.Parameters.AddWithValue("?", value ?? string.Empty);
+			}
+
+			return odbcc_;
+		}
+
+		public bool Connected
+		{
+			get { return connected; }
+		}
+
+		public Datasource(string dbq)
+		{
+			OpenConnection(ref dbq);
+		}
+
+		private void OpenConnection(ref string dbq)
+		{
+			string conn;
+			conn = "DRIVER={Microsoft Access Driver (*.mdb)};DBQ=" + dbq + ";PWD=YOUR_DB_PASSWORD;";
+
+			odbcc.ConnectionString = conn;
+
+			try
+			{
+				odbcc.Open();
+				connected = true;
+			}
+			catch
+			{
+				connected = false;
+			}
+		}
+
+		public void CloseDatabase()
+		{
+			odbcc.Close();
+		}
+	}
+}
