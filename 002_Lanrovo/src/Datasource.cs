@@ -29,6 +29,8 @@ namespace Lanrovo
             // The connection string names no database, so the connection starts on the server
             // default. It only reaches SiDb after ConnectToDatabase or OpenDatabase.
             string cs = @"Server=(localDb)\v11.0;Integrated Security=true;";
+            // The program's config file may name another server.
+            cs = System.Configuration.ConfigurationManager.AppSettings["ConnectionString"] ?? cs;
 
             this.conn = new SqlConnection(cs);
             try //check for connection
@@ -284,6 +286,12 @@ namespace Lanrovo
             Backup1();
             
             SalesDeclaration();
+
+            InvoiceNumber();
+
+            StoreActivity();
+
+            SoftwareUse();
 
             // Unlike the other table methods, Eload runs through ExecSql, so every table that
             // already exists produces an error message box.
@@ -737,6 +745,45 @@ namespace Lanrovo
         private void SalesDeclaration()
         {
             string sql = "CREATE TABLE SalesDeclaration(id int identity, primary key(id), empId int, submitDate datetime, trxStart int, trxEnd int, initFund float, creditPayment float, disbursement float, posCash float, cashOnHand float, variance float, note1 varchar(500));";
+            cmd = conn.CreateCommand();
+            cmd.CommandText = sql; // set sql
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            catch { /* table already exists? yes move on */ }
+        }
+
+        private void InvoiceNumber()
+        {
+            string sql = "CREATE TABLE InvoiceNumber(id int identity, primary key(id), dateSet datetime, userId int, invPrefix varchar(50), startingInvoice int, isCurrent bit default 0);";
+            cmd = conn.CreateCommand();
+            cmd.CommandText = sql; // set sql
+            try
+            {
+                cmd.ExecuteNonQuery();
+                // ResetInvoice only switches from a current prefix, so the first one is seeded here.
+                cmd.CommandText = "INSERT INTO InvoiceNumber(dateSet, userId, invPrefix, startingInvoice, isCurrent) VALUES('2016-01-04', 0, 'A', 1, 1);";
+                cmd.ExecuteNonQuery();
+            }
+            catch { /* table already exists? yes move on */ }
+        }
+
+        private void StoreActivity()
+        {
+            string sql = "CREATE TABLE StoreActivity(id int identity, primary key(id), openTime datetime, closeTime datetime, isOpen bit default 1);";
+            cmd = conn.CreateCommand();
+            cmd.CommandText = sql; // set sql
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            catch { /* table already exists? yes move on */ }
+        }
+
+        private void SoftwareUse()
+        {
+            string sql = "CREATE TABLE SoftwareUse(id int identity, primary key(id), checkInCount int);";
             cmd = conn.CreateCommand();
             cmd.CommandText = sql; // set sql
             try
