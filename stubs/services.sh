@@ -21,10 +21,18 @@ start_services() {
     started="$started sqlserver"
     for _ in $(seq 50); do port_open 14330 && break; sleep 0.2; done
   fi
+  if ! pgrep -x cupsd > /dev/null; then
+    cupsd || return 1
+    started="$started cups"
+    for _ in $(seq 50); do lpstat -r > /dev/null 2>&1 && break; sleep 0.2; done
+  fi
+  lpstat -p PDF > /dev/null 2>&1 || lpadmin -p PDF -E -v cups-pdf:/ -m lsb/usr/cups-pdf/CUPS-PDF_opt.ppd 2> /dev/null
+  lpoptions -d PDF > /dev/null
 }
 
 stop_services() {
   case $started in *sqlserver*) kill "$sqlserver_pid" ;; esac
+  case $started in *cups*) pkill -x cupsd ;; esac
   case $started in *postgres*) pg_ctlcluster "$(pg_lsclusters -h | awk '{print $1; exit}')" main stop ;; esac
   started=""
 }

@@ -81,7 +81,7 @@ namespace Lanrovo {
 			u.MysqlDateTime(Convert.ToDateTime(from.ToShortDateString()))+
 			"' OR Delivery.dateDelivered > '"+
 			u.MysqlDateTime(Convert.ToDateTime(from.ToShortDateString()))+
-			"' AND Delivery.dateDelivered < '"+
+			"') AND Delivery.dateDelivered < '"+
 			u.MysqlDateTime(Convert.ToDateTime(to.AddDays(1).ToShortDateString()))+
 			"') AND PurchaseOrder.id = Delivery.poId AND PurchaseOrder.vendorId = Vendor.id ORDER BY Delivery.id DESC";
 

@@ -80,8 +80,8 @@ namespace Lanrovo
 
         public DataTable LoadCustomerCreditInfo(int custId)
         {
-            sql = "SELECT lastname, firstname";
-            return null;
+            sql = "SELECT lastname, firstname, creditLimit FROM Person WHERE id=" + custId + ";";
+            return datasource.GetData(sql);
         }
 
         public bool UpdatePerson (int id, string lastname, string firstname, string middlename, string nickname, 

@@ -194,7 +194,7 @@ namespace Lanrovo
 
         public string InvoicePrefix()
         {
-            sql = "SELECT invPrefix FROM InvoiceNumber WHERE isCurrent=true;";
+            sql = "SELECT invPrefix FROM InvoiceNumber WHERE isCurrent=1;";
             object o = datasource.ExecScalar(sql);
             if (Convert.IsDBNull(o)) return string.Empty;
             else return Convert.ToString(o);
@@ -407,8 +407,8 @@ namespace Lanrovo
 
         public bool SetHoldTrx(int trxId, bool stat)
         {
-            // The bool is written through string concatenation as True/False.
-            sql = "UPDATE Transactionx SET isCheckedOut=" + stat + " WHERE id=" + trxId + ";";
+            // The bool is written as the bit literal 1 or 0.
+            sql = "UPDATE Transactionx SET isCheckedOut=" + (stat ? 1 : 0) + " WHERE id=" + trxId + ";";
             return Convert.ToBoolean(datasource.ExecSql(sql));
         }
 
