@@ -10,35 +10,79 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Drives modal windows: each timer tick closes a message box (its text is kept in Boxes) or
-    /// hands the top window to the next step.
+    /// Drives modal windows: each timer tick answers a message box (its text is kept in Boxes) or
+    /// hands the window that the next step names to that step.
     /// </summary>
     static class Screen
     {
         public static List<string> Boxes = new List<string>();
 
-        public static void Run(Action show, params Action<Form>[] steps)
+        /// <summary>The answer given to message boxes; None closes them.</summary>
+        public static DialogResult Answer = DialogResult.None;
+
+        public class Step
         {
-            Queue<Action<Form>> queue = new Queue<Action<Form>>(steps);
-            Timer timer = new Timer { Interval = 100 };
-            timer.Tick += (s, e) =>
+            public string Form;
+            public Action<Form> Act;
+        }
+
+        /// <summary>A step done on the open window of that name.</summary>
+        public static Step On(string form, Action<Form> act)
+        {
+            return new Step { Form = form, Act = act };
+        }
+
+        public static void Run(Action show, params Step[] steps)
+        {
+            Queue<Step> queue = new Queue<Step>(steps);
+            List<Timer> timers = new List<Timer>();
+            EventHandler tick = null;
+            Func<Timer> start = () =>
             {
-                Form top = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible);
-                if (top == null) return;
-                timer.Stop();
-                if (top.GetType().Name == "MessageBoxForm")
+                Timer t = new Timer { Interval = 100 };
+                t.Tick += tick;
+                timers.Add(t);
+                t.Start();
+                return t;
+            };
+            DateTime deadline = DateTime.Now.AddSeconds(20);
+            tick = (s, e) =>
+            {
+                if (DateTime.Now > deadline) // a window no step expects: close them all
+                {
+                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Visible).Reverse().ToList())
+                    {
+                        Boxes.Add("left open: " + f.Name);
+                        f.Close();
+                    }
+                    return;
+                }
+                Form top = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && f.GetType().Name == "MessageBoxForm");
+                if (top != null)
                 {
                     FieldInfo text = top.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
                     Boxes.Add(text == null ? top.Text : Convert.ToString(text.GetValue(top)));
-                    top.Close();
+                    if (Answer == DialogResult.None) top.Close();
+                    else top.DialogResult = Answer;
+                    return;
                 }
-                else if (queue.Count > 0)
-                    queue.Dequeue()(top);
-                timer.Start();
+                if (queue.Count == 0) return;
+                top = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && f.Name == queue.Peek().Form);
+                if (top == null) return;
+                // A step may open a modal window; a new timer keeps ticking in its loop.
+                Timer self = (Timer)s;
+                self.Stop();
+                Timer inner = start();
+                try { queue.Dequeue().Act(top); }
+                finally { inner.Stop(); self.Start(); }
             };
-            timer.Start();
+            start();
             try { show(); }
-            finally { timer.Stop(); timer.Dispose(); }
+            finally
+            {
+                foreach (Timer t in timers) { t.Stop(); t.Dispose(); }
+                Answer = DialogResult.None;
+            }
         }
 
         public static T Get<T>(object form, string name)

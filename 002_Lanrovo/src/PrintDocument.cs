@@ -94,20 +94,20 @@ namespace Lanrovo {
 			Rectangle rectangle = new Rectangle(1, y, 847, 32);
 			if (report == 9)
 				rectangle = new Rectangle(1, y, 1060, 32);
-			g.DrawString(header[0], new Font("Verdana", 20), Brushes.Blue, rectangle, sf);
+			DrawText(g, header[0], new Font("Verdana", 20), Brushes.Blue, rectangle, sf);
 
 			rectangle = new Rectangle(1, y+35, 847, 20);
 			if (report == 9)
 				rectangle = new Rectangle(1, y+35, 1060, 32);
-			g.DrawString(header[1], new Font("Verdana", 12), brush, rectangle, sf);
+			DrawText(g, header[1], new Font("Verdana", 12), brush, rectangle, sf);
 
 			y += 60;
 
 			sf.Alignment = StringAlignment.Near;
 			rectangle = new Rectangle(50, y, 310, 17);
-			g.DrawString(header[2], font, brush, rectangle, sf);
+			DrawText(g, header[2], font, brush, rectangle, sf);
 			rectangle = new Rectangle(50, y+17, 310, 17);
-			g.DrawString(header[3], font, brush, rectangle, sf);
+			DrawText(g, header[3], font, brush, rectangle, sf);
 
 			//date
 			if (header[4].Length > 0) {
@@ -118,12 +118,12 @@ namespace Lanrovo {
 					rectangle = new Rectangle(660, y+17, 155, 17);
 				if (report == 9)
 					rectangle = new Rectangle(890, y+17, 155, 17);
-				g.DrawString(header[4], font, brush, rectangle, sf);
+				DrawText(g, header[4], font, brush, rectangle, sf);
 				
 				rectangle = new Rectangle(505, y+17, 155, 17);
 				if (report == 9)
 					rectangle = new Rectangle(735, y+17, 155, 17);
-				g.DrawString(header[5], font, brush, rectangle, sf);
+				DrawText(g, header[5], font, brush, rectangle, sf);
 			}
 		}
 
@@ -176,7 +176,7 @@ namespace Lanrovo {
 				rectangle = new Rectangle(x, y, w[i], 20);
 				sf.Alignment = StringAlignment.Center;
 				g.DrawRectangle(new Pen(Brushes.Gray), rectangle);
-				g.DrawString(body[count], font, brush, rectangle, sf);
+				DrawText(g, body[count], font, brush, rectangle, sf);
 				count++;
 				x = x + w[i];
 			}
@@ -242,12 +242,24 @@ namespace Lanrovo {
 
 					// Skips the title cells, which were already drawn in the title loop.
 					if (count > columns-1)
-						g.DrawString(body[count], font, brush, rectangle, sf);
+						DrawText(g, body[count], font, brush, rectangle, sf);
 					count++;
 					x = x + w[i];
 				}
 				x = 35;
 			}
+		}
+
+		/// <summary>
+		/// Draws text in a layout rectangle given in display units (1/100 inch on a printer). The
+		/// rectangle is handed on in points, because Mono's printing places and clips text in points
+		/// whatever the page unit; on Windows both give the same page.
+		/// </summary>
+		private void DrawText(Graphics g, string s, Font f, Brush b, RectangleF r, StringFormat format) {
+			GraphicsUnit unit = g.PageUnit;
+			g.PageUnit = GraphicsUnit.Point;
+			g.DrawString(s, f, b, new RectangleF(r.X * 0.72f, r.Y * 0.72f, r.Width * 0.72f, r.Height * 0.72f), format);
+			g.PageUnit = unit;
 		}
 
 		private void PrintFooter(ref Graphics g) {
@@ -260,14 +272,14 @@ namespace Lanrovo {
 					y -= 30;
 
 				Rectangle rectangle = new Rectangle(50, y, 700, 60);
-				g.DrawString(footer[0], font, brush, rectangle, sf);
+				DrawText(g, footer[0], font, brush, rectangle, sf);
 			}
 
 			Rectangle rectangle2 = new Rectangle(240, 1040, 370, 20);
 			if (report == 9)
 				rectangle2 = new Rectangle(240, 820, 600, 20);
 			sf.Alignment = StringAlignment.Center;
-			g.DrawString("Page " + Convert.ToString(pgNum-1)+" of " + Convert.ToString(pgCount), new Font("Verdana",8), Brushes.Blue, rectangle2, sf);
+			DrawText(g, "Page " + Convert.ToString(pgNum-1)+" of " + Convert.ToString(pgCount), new Font("Verdana",8), Brushes.Blue, rectangle2, sf);
 		}
 	}
 }

@@ -33,11 +33,12 @@ namespace Ui
 			//
 			InitializeComponent();
 			this.datasource = datasource;
-			DataTable users = new Lanrovo.Person(this.datasource).LoadUsers();
+			Lanrovo.Person person = new Lanrovo.Person(this.datasource);
+			DataTable users = person.LoadUsers();
 			if (users.Rows.Count > 0)
 			{
 				uid = Convert.ToInt32(users.Rows[0][0]);
-				isAdmin = Convert.ToBoolean(users.Rows[0][3]);
+				isAdmin = person.IsAdmin(uid);
 			}
 		}
 
