@@ -23,6 +23,7 @@ namespace InventoryUI
         private Button btnAdd;
         private Button btnRename;
         private Button btnDelete;
+        private Button btnClose;
         private System.ComponentModel.IContainer components = null;
 
         public FormInfos(Stocks.Datasource d)
@@ -99,6 +100,11 @@ namespace InventoryUI
                 LoadInfos();
         }
 
+        private void btnClose_Click(object sender, EventArgs e)
+        {
+            Close();
+        }
+
         protected override void Dispose(bool disposing)
         {
             if (disposing && (components != null))
@@ -115,6 +121,7 @@ namespace InventoryUI
             this.btnAdd = new Button();
             this.btnRename = new Button();
             this.btnDelete = new Button();
+            this.btnClose = new Button();
             this.SuspendLayout();
             // 
             // lstInfo
@@ -140,9 +147,9 @@ namespace InventoryUI
             // 
             this.btnAdd.BackColor = Color.SteelBlue;
             this.btnAdd.ForeColor = Color.White;
-            this.btnAdd.Location = new Point(27, 210);
+            this.btnAdd.Location = new Point(12, 210);
             this.btnAdd.Name = "btnAdd";
-            this.btnAdd.Size = new Size(75, 23);
+            this.btnAdd.Size = new Size(60, 23);
             this.btnAdd.TabIndex = 2;
             this.btnAdd.Text = "Add";
             this.btnAdd.UseVisualStyleBackColor = false;
@@ -152,9 +159,9 @@ namespace InventoryUI
             // 
             this.btnRename.BackColor = Color.SteelBlue;
             this.btnRename.ForeColor = Color.White;
-            this.btnRename.Location = new Point(108, 210);
+            this.btnRename.Location = new Point(76, 210);
             this.btnRename.Name = "btnRename";
-            this.btnRename.Size = new Size(75, 23);
+            this.btnRename.Size = new Size(60, 23);
             this.btnRename.TabIndex = 3;
             this.btnRename.Text = "Rename";
             this.btnRename.UseVisualStyleBackColor = false;
@@ -164,13 +171,26 @@ namespace InventoryUI
             // 
             this.btnDelete.BackColor = Color.SteelBlue;
             this.btnDelete.ForeColor = Color.White;
-            this.btnDelete.Location = new Point(189, 210);
+            this.btnDelete.Location = new Point(140, 210);
             this.btnDelete.Name = "btnDelete";
-            this.btnDelete.Size = new Size(75, 23);
+            this.btnDelete.Size = new Size(60, 23);
             this.btnDelete.TabIndex = 4;
             this.btnDelete.Text = "Delete";
             this.btnDelete.UseVisualStyleBackColor = false;
             this.btnDelete.Click += new EventHandler(this.btnDelete_Click);
+            // 
+            // btnClose
+            // 
+            this.btnClose.BackColor = Color.SteelBlue;
+            this.btnClose.DialogResult = DialogResult.Cancel;
+            this.btnClose.ForeColor = Color.White;
+            this.btnClose.Location = new Point(204, 210);
+            this.btnClose.Name = "btnClose";
+            this.btnClose.Size = new Size(60, 23);
+            this.btnClose.TabIndex = 5;
+            this.btnClose.Text = "Close";
+            this.btnClose.UseVisualStyleBackColor = false;
+            this.btnClose.Click += new EventHandler(this.btnClose_Click);
             // 
             // FormInfos
             // 
@@ -183,6 +203,8 @@ namespace InventoryUI
             this.Controls.Add(this.btnAdd);
             this.Controls.Add(this.btnRename);
             this.Controls.Add(this.btnDelete);
+            this.Controls.Add(this.btnClose);
+            this.CancelButton = this.btnClose;
             this.Font = new Font("Tahoma", 8.25F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
             this.FormBorderStyle = FormBorderStyle.FixedSingle;
             this.MaximizeBox = false;

@@ -57,7 +57,11 @@ namespace Ui
 			f.empId = uid;
 			DataTable vendors = new Lanrovo.Vendor(ref datasource).GetVendors();
 			if (vendors.Rows.Count > 0)
+			{
 				f.vendorId = Convert.ToInt32(vendors.Rows[0][0]);
+				f.lblTo.Text = Convert.ToString(vendors.Rows[0][1]);
+			}
+			f.lblDate.Text = DateTime.Today.ToShortDateString();
 			f.orderDetails.Columns.Add();
 			f.orderDetails.Columns.Add();
 			f.orderDetails.Columns.Add();
