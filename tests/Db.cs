@@ -8,6 +8,9 @@ namespace Tests
     {
         static Datasource shared;
 
+        /// <summary>Whether ConnectToDatabase found SiDb on the emptied server.</summary>
+        public static bool FoundOnNewServer;
+
         public static Datasource Fresh()
         {
             if (shared != null) shared.CloseDatabase();
@@ -15,7 +18,8 @@ namespace Tests
             Screen.Run(() =>
             {
                 shared = new Datasource();
-                shared.ConnectToDatabase();
+                shared.ExecSql("DROP DATABASE SiDb;"); // an empty server
+                FoundOnNewServer = shared.ConnectToDatabase();
                 shared.CreateNewDb();
                 shared.CreateTables();
             });

@@ -61,6 +61,9 @@ namespace Tests
             Assert.Equal(2, Pages(40, 3, 0));
             Assert.Equal(1, Pages(29, 10, 9));
             Assert.Equal(2, Pages(30, 10, 9));
+            int[] columns = { 3, 7, 4, 4, 5, 5, 4, 4, 5, 10, 5 };
+            for (int report = 0; report <= 10; report++)
+                Assert.Equal(report == 9 ? 2 : 1, Pages(39, columns[report], report));
         }
 
         [Fact]

@@ -11,6 +11,9 @@ namespace Tests
         public void NewServerGetsTablesAndSeedsAndRerunKeepsThem()
         {
             Datasource ds = Db.Fresh();
+            Assert.True(ds.isConnected);
+            Assert.False(Db.FoundOnNewServer);
+            Assert.Equal("A", new Transaction(ds).InvoicePrefix());
             Person person = new Person(ds);
             DataTable users = person.LoadUsers();
             Assert.Equal(1, users.Rows.Count);

@@ -83,6 +83,22 @@ namespace Tests
             Assert.Equal(wire, Convert.ToInt32(line[3]));
             Assert.Equal(1.0, Convert.ToDouble(line[2]));
             Assert.Equal(new Item(ds).GetMaxUnitId(wire), Convert.ToInt32(line[5]));
+
+            // an emptied order is not submitted
+            main = new FormMain(ds);
+            Screen.Run(() => main.ShowDialog(),
+                Screen.On("FormMain", m => Screen.Click(m, "btnPurchaseOrder")),
+                Screen.On("FormPOList", f =>
+                {
+                    Screen.Click(f, "btnDelete");
+                    Screen.Click(f, "btnDelete");
+                    Screen.Click(f, "btnSave");
+                    lines = Column(f, "grdPurchaseOrder", 1);
+                    Screen.Click(f, "btnCancel");
+                }),
+                Screen.On("FormMain", m => m.Close()));
+            Assert.Empty(lines);
+            Assert.Single(po.GetUndelivered().Rows.Cast<DataRow>(), r => Convert.ToInt32(r[2]) == vendor);
         }
 
         [Fact]
