@@ -28,7 +28,7 @@ namespace Tests
             Assert.Equal(60.0, fs.CostOfGoodsSold(day, day));
 
             fs.NewExpense("Rent");
-            int eid = Convert.ToInt32(ds.ExecScalar("SELECT id FROM Expense1 WHERE expense1='Rent'"));
+            int eid = Data.IdOf(ds.GetData("SELECT id, expense1 FROM Expense1"), 1, "Rent");
             Assert.Equal(1, fs.EditExpenseName(eid, "Shop's rent"));
             Assert.Equal("Shop's rent", fs.ExpenseName(eid));
             fs.ExpenseAmount(eid, 300, day, "June", emp, 0, 0);

@@ -13,6 +13,13 @@ namespace Tests
             return t.Rows.Cast<DataRow>().Any(r => Convert.ToInt32(r[column]) == id);
         }
 
+        /// <summary>The transactions a customer's credit rows point at.</summary>
+        static int[] Credits(Datasource ds, int cust)
+        {
+            return ds.GetData("SELECT custId, transactionId FROM CustCredit").Rows.Cast<DataRow>()
+                .Where(r => Convert.ToInt32(r[0]) == cust).Select(r => Convert.ToInt32(r[1])).ToArray();
+        }
+
         [Fact]
         public void SalesReturnsAndExchanges()
         {
@@ -94,7 +101,7 @@ namespace Tests
             Assert.Equal(60.0, t.TotalCustCredit(cust) - t.CustPayment(cust));
 
             Assert.True(t.NewCustCredit(cust, cash));
-            Assert.Equal(2, ds.GetData("SELECT id FROM CustCredit WHERE custId=" + cust).Rows.Count);
+            Assert.Equal(2, Credits(ds, cust).Length);
         }
 
         [Fact]
@@ -107,8 +114,7 @@ namespace Tests
             int old = Data.Sale(ds, emp, cust, 0, day, Data.Lines(Data.Line(1, 50, 2, 1, 30)));
             int exchange = Data.Sale(ds, emp, cust, 0, day.AddMinutes(1), Data.Lines(Data.Line(1, 70, 1, 1, 30)), old);
             Assert.True(t.IsReturned(old));
-            DataTable credits = ds.GetData("SELECT transactionId FROM CustCredit WHERE custId=" + cust);
-            Assert.Equal(exchange, Convert.ToInt32(credits.Rows.Cast<DataRow>().Single()[0]));
+            Assert.Equal(new[] { exchange }, Credits(ds, cust));
             Assert.Equal(70.0, t.TotalCustCredit(cust));
         }
 
