@@ -85,7 +85,7 @@ namespace Lanrovo
         }
 
         // method is used to fetch data from db
-        public DataTable GetData(string sql)
+        public DataTable GetData(string sql, params SqlParameter[] parameters)
         {
             // The table is built by hand with unnamed columns (Column1, Column2 and so on), so
             // callers must read values by position, not by name.
@@ -95,6 +95,8 @@ namespace Lanrovo
             {
                 cmd = this.conn.CreateCommand();
                 cmd.CommandText = sql; // set sql
+                if (parameters != null)
+                    cmd.Parameters.AddRange(parameters);
 
                 SqlDataReader dr = cmd.ExecuteReader();
 

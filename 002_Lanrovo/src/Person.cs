@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Data.SqlClient;
 
 namespace Lanrovo
 {
@@ -80,8 +81,8 @@ namespace Lanrovo
 
         public DataTable LoadCustomerCreditInfo(int custId)
         {
-            sql = "SELECT lastname, firstname, creditLimit FROM Person WHERE id=" + custId + ";";
-            return datasource.GetData(sql);
+            sql = "SELECT lastname, firstname, creditLimit FROM Person WHERE id=@id;";
+            return datasource.GetData(sql, new SqlParameter("@id", custId));
         }
 
         public bool UpdatePerson (int id, string lastname, string firstname, string middlename, string nickname, 

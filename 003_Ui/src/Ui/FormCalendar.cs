@@ -67,6 +67,7 @@ namespace Ui
 			// 
 			// calDate
 			// 
+			calDate.Font = new System.Drawing.Font("Verdana", 8F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
 			calDate.Location = new System.Drawing.Point(12, 12);
 			calDate.MaxSelectionCount = 1;
 			calDate.Name = "calDate";
