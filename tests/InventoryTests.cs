@@ -164,6 +164,17 @@ namespace Tests
             Assert.Equal(1, PagesOf(grid));
             grid.Rows.Add(1);
             Assert.Equal(2, PagesOf(grid));
+
+            // 40 rows printed: headers, cells of both pages and the page number reach the PDF
+            grid.Rows.Add(4);
+            grid.Columns[1].HeaderText = "Item Name";
+            grid[1, 0].Value = "Rake";
+            grid[3, 39].Value = "Garden hoe";
+            DateTime printed = DateTime.Now.AddSeconds(-1);
+            new PrntDocument().PrntData(new[] { "Garden Stocks", "Stock list", "December", "40 items" }, grid).Print();
+            string page = Screen.Printed(printed).Replace(" ", "");
+            foreach (string expected in new[] { "Garden Stocks", "Item Name", "Rake", "Garden hoe", "1 of 2", "2 of 2", "Printed:" })
+                Assert.Contains(expected.Replace(" ", ""), page);
         }
 
         static int PagesOf(DataGridView grid)

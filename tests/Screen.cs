@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -93,6 +95,22 @@ namespace Tests
         public static void Click(Form form, string button)
         {
             Get<Button>(form, button).PerformClick();
+        }
+
+        /// <summary>The text of the first PDF the PDF printer wrote since then, read by pdftotext.</summary>
+        public static string Printed(DateTime since)
+        {
+            // cups-pdf writes to ~/PDF, or to its spool folder for root's jobs
+            string[] folders = { Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF"), "/var/spool/cups-pdf/ANONYMOUS" };
+            string pdf = null;
+            for (int i = 0; i < 100 && pdf == null; i++, System.Threading.Thread.Sleep(200))
+                pdf = folders.Where(Directory.Exists).SelectMany(d => Directory.GetFiles(d, "*.pdf")).FirstOrDefault(p => File.GetLastWriteTime(p) >= since);
+            Assert.NotNull(pdf);
+            System.Threading.Thread.Sleep(500);
+            Process text = Process.Start(new ProcessStartInfo("pdftotext", "-layout \"" + pdf + "\" -") { RedirectStandardOutput = true, UseShellExecute = false });
+            string page = text.StandardOutput.ReadToEnd();
+            text.WaitForExit();
+            return page;
         }
     }
 }

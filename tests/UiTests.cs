@@ -1,7 +1,5 @@
 using System;
 using System.Data;
-using System.Diagnostics;
-using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Lanrovo;
@@ -163,8 +161,6 @@ namespace Tests
             // the program's user is the seeded admin: may note any declaration
             FormMain main = new FormMain(ds);
             string[] ranges = null, cash = null, notes = null;
-            // cups-pdf writes to ~/PDF, or to its spool folder for root's jobs
-            string[] pdfs = { Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF"), "/var/spool/cups-pdf/ANONYMOUS" };
             DateTime printed = DateTime.Now.AddSeconds(-1);
             Screen.Run(() => main.ShowDialog(),
                 Screen.On("FormMain", m => Screen.Click(m, "btnSalesDeclaration")),
@@ -208,14 +204,7 @@ namespace Tests
                 t.LoadSalesDeclaration(DateTime.Today, DateTime.Today).Rows.Cast<DataRow>().First(r => Convert.ToInt32(r[2]) == a)[11]), "", true));
 
             // the printout reached the PDF printer with its text
-            string pdf = null;
-            for (int i = 0; i < 100 && pdf == null; i++, System.Threading.Thread.Sleep(200))
-                pdf = pdfs.Where(Directory.Exists).SelectMany(d => Directory.GetFiles(d, "*.pdf")).FirstOrDefault(p => File.GetLastWriteTime(p) >= printed);
-            Assert.NotNull(pdf);
-            System.Threading.Thread.Sleep(500);
-            Process text = Process.Start(new ProcessStartInfo("pdftotext", "-layout \"" + pdf + "\" -") { RedirectStandardOutput = true, UseShellExecute = false });
-            string page = text.StandardOutput.ReadToEnd();
-            text.WaitForExit();
+            string page = Screen.Printed(printed);
             foreach (string expected in new[] { "____ Store", "Cebu, Philippines", "From:", "Until:", "Submitted", range, "200.00", "500.00", "700.00", "clerk-sd", "Printed:" })
                 Assert.Contains(expected.Replace(" ", ""), page.Replace(" ", ""));
         }

@@ -80,14 +80,14 @@ namespace Inventory
 			r[2] = new Rectangle(50, 85, 750, 20);
 			r[3] = new Rectangle(50, 105, 350, 20);
 			f.Alignment = StringAlignment.Near;
-			g.DrawString(data[0], new Font("Tahoma", 10), b, r[0], f);
-			g.DrawString(data[1], new Font("Tahoma", 10), b, r[1], f);
-			g.DrawString(data[2], new Font("Tahoma", 10), b, r[2], f);
+			DrawText(g, data[0], new Font("Tahoma", 10), b, r[0], f);
+			DrawText(g, data[1], new Font("Tahoma", 10), b, r[1], f);
+			DrawText(g, data[2], new Font("Tahoma", 10), b, r[2], f);
 			f.Alignment = StringAlignment.Near;
-			g.DrawString(data[3], new Font("Tahoma", 10), b, r[3], f);
-			g.DrawString(pgNum.ToString() + " of " + pgCount.ToString(), new Font("Tahoma", 10), Brushes.Blue, 405, 1050);
-			g.DrawString("Dradarix Solutions", new Font("Tahoma", 8), Brushes.LightGray, 50, 1075);
-			g.DrawString("Printed: " + DateTime.Now.ToString(), new Font("Tahoma", 8), Brushes.LightGray, 650, 1075);
+			DrawText(g, data[3], new Font("Tahoma", 10), b, r[3], f);
+			DrawText(g, pgNum.ToString() + " of " + pgCount.ToString(), new Font("Tahoma", 10), Brushes.Blue, new RectangleF(405, 1050, 0, 0), null);
+			DrawText(g, "Dradarix Solutions", new Font("Tahoma", 8), Brushes.LightGray, new RectangleF(50, 1075, 0, 0), null);
+			DrawText(g, "Printed: " + DateTime.Now.ToString(), new Font("Tahoma", 8), Brushes.LightGray, new RectangleF(650, 1075, 0, 0), null);
 			DrawRects4(ref g);
 		}
 
@@ -126,7 +126,7 @@ namespace Inventory
 					if (j == 0)
 					{
 						f.Alignment = StringAlignment.Center;
-						g.DrawString(dataGrid.Columns[i].HeaderText, fText, Brushes.Blue, rf, f);
+						DrawText(g, dataGrid.Columns[i].HeaderText, fText, Brushes.Blue, rf, f);
 					}	
 					else
 					{
@@ -144,7 +144,7 @@ namespace Inventory
 							f.Alignment = StringAlignment.Far;
 						}
 						
-						g.DrawString(str, fText, brWhite, rf, f);
+						DrawText(g, str, fText, brWhite, rf, f);
 					}
 					x = x + width[i];
 				}
@@ -152,6 +152,20 @@ namespace Inventory
 				y = y + 25;
 				yTotal = y;
 			}
+		}
+
+		/// <summary>
+		/// Draws text at a layout rectangle given in display units (1/100 inch on a printer); an
+		/// empty size draws from its corner unbounded, as a point does. It is handed on in points,
+		/// because Mono's printing places and clips text in points whatever the page unit; on
+		/// Windows both give the same page.
+		/// </summary>
+		private void DrawText(Graphics g, string s, Font font, Brush b, RectangleF r, StringFormat f)
+		{
+			GraphicsUnit unit = g.PageUnit;
+			g.PageUnit = GraphicsUnit.Point;
+			g.DrawString(s, font, b, new RectangleF(r.X * 0.72f, r.Y * 0.72f, r.Width * 0.72f, r.Height * 0.72f), f);
+			g.PageUnit = unit;
 		}
 		#endregion
 	}
