@@ -97,15 +97,18 @@ namespace Tests
             Get<Button>(form, button).PerformClick();
         }
 
-        /// <summary>The text of the first PDF the PDF printer wrote since then, read by pdftotext.</summary>
+        static HashSet<string> read = new HashSet<string>();
+
+        /// <summary>The text of the first PDF the PDF printer wrote since then, and that no test read, by pdftotext.</summary>
         public static string Printed(DateTime since)
         {
             // cups-pdf writes to ~/PDF, or to its spool folder for root's jobs
             string[] folders = { Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF"), "/var/spool/cups-pdf/ANONYMOUS" };
             string pdf = null;
             for (int i = 0; i < 100 && pdf == null; i++, System.Threading.Thread.Sleep(200))
-                pdf = folders.Where(Directory.Exists).SelectMany(d => Directory.GetFiles(d, "*.pdf")).FirstOrDefault(p => File.GetLastWriteTime(p) >= since);
+                pdf = folders.Where(Directory.Exists).SelectMany(d => Directory.GetFiles(d, "*.pdf")).FirstOrDefault(p => File.GetLastWriteTime(p) >= since && !read.Contains(p));
             Assert.NotNull(pdf);
+            read.Add(pdf);
             System.Threading.Thread.Sleep(500);
             Process text = Process.Start(new ProcessStartInfo("pdftotext", "-layout \"" + pdf + "\" -") { RedirectStandardOutput = true, UseShellExecute = false });
             string page = text.StandardOutput.ReadToEnd();
