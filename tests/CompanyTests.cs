@@ -17,7 +17,7 @@ namespace Tests
             Assert.Equal("____ Store", company.CompanyName()[0]);
 
             int uid = Data.Person(ds, 1, "cashier-inv");
-            Assert.True(company.ResetInvoice(uid, "QZ", 100));
+            Assert.True(company.ResetInvoice(uid, "QZ", 100)); // the first prefix of a new server
             Assert.False(company.ResetInvoice(uid, "QZ", 5)); // a used prefix is refused
             int prefixId = company.GetInvoicePrefixId("QZ");
             Assert.Equal("QZ", company.GetInvoicePrefix(prefixId));

@@ -1,5 +1,7 @@
 using System;
 using System.Data;
+using System.Globalization;
+using System.Threading;
 using Lanrovo;
 
 namespace Tests
@@ -52,10 +54,21 @@ namespace Tests
             return new object[] { itemId, price, qty, price * qty, 0, price * qty, unitId, cost, 0, "" };
         }
 
+        /// <summary>A call made on a machine set to another culture; its error boxes are closed.</summary>
+        public static T Under<T>(string culture, Func<T> call)
+        {
+            CultureInfo old = Thread.CurrentThread.CurrentCulture;
+            T result = default(T);
+            Thread.CurrentThread.CurrentCulture = new CultureInfo(culture);
+            try { Screen.Run(() => result = call()); }
+            finally { Thread.CurrentThread.CurrentCulture = old; }
+            return result;
+        }
+
         public static int Sale(Datasource ds, int empId, int custId, double payment, DateTime when, DataTable lines, int returned = 0)
         {
             Transaction t = new Transaction(ds);
-            t.NewTransaction(empId, custId, payment, when, lines, 1, 0, returned, "");
+            t.NewTransaction(empId, custId, payment, when, lines, 0, 0, returned, "");
             return t.LastTransactionId();
         }
     }

@@ -52,10 +52,12 @@ namespace Tests
             e.SetEloadCredits(emp, nid, 0, 300, "start");
             DateTime day = new DateTime(2004, 8, 9, 14, 0, 0);
 
-            int sale = Data.Sale(ds, emp, 1, 100, day, Data.Lines(new object[] { type, 100, 1, 100, 0, 100, type, 95, 1, "0917 555 0101" }));
+            int sale = Data.Sale(ds, emp, 1, 100, day, Data.Lines(new object[] { type, 100, 1, 100, 0, 100, 0, 95, 1, "0917 555 0101" }));
             Assert.Equal(205.0, e.GetNetworkBalance(nid));
             Assert.Equal("0917 555 0101", e.GetEloadSavedDescription(Convert.ToInt32(t.LoadInvoiceItems(sale).Rows[0][9])));
             Assert.Contains(e.LoadSales(nid, day, day).Rows.Cast<DataRow>(), r => Convert.ToInt32(r[0]) == sale);
+            e.EloadNetwork(0, "Sun");
+            Assert.Empty(e.LoadSales(Data.IdOf(e.LoadNetworks(), 1, "Sun"), day, day).Rows);
 
             Data.Sale(ds, emp, 1, 0, day.AddMinutes(2), Data.Lines(), sale);
             Assert.Equal(300.0, e.GetNetworkBalance(nid));

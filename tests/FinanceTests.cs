@@ -39,7 +39,8 @@ namespace Tests
             Assert.Equal(350.0, Convert.ToDouble(fs.LoadExpenseAmount(rec).Rows[0][1]));
             Assert.Equal(350.0, Convert.ToDouble(fs.LoadExpenseAmount(day, day).Rows[0][0]));
             Assert.Equal(350.0, fs.TotalExpenses(day, day));
-            Assert.Equal("June", fs.LoadExpenseRecord(rec, day, day).Rows[0][2]);
+            fs.ExpenseAmount(eid, 40, day, "July", emp, 0, 0);
+            Assert.Equal(new[] { "July", "June" }, fs.LoadExpenseRecord(eid, day, day).Rows.Cast<DataRow>().Select(r => (string)r[2]).OrderBy(n => n));
         }
 
         static int Pages(int rows, int columns, int report)

@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Data.SqlClient;
 using System.Linq;
 using Lanrovo;
 using Xunit;
@@ -86,6 +87,7 @@ namespace Tests
             int sack = item.GetUnitId("sack", id), kg = item.GetUnitId("kg", id);
             item.SetConversion(id, sack, kg, 50, 0);
             Assert.Equal(1 / 50.0, item.GetConversion(id, kg, sack));
+            Assert.Equal(1 / 50.0, item.ConvertToItemGridQty(sack, kg));
             Assert.Equal(0.0, item.GetConversion(id, kg, kg + 1000)); // no conversion either way
 
             // through a third unit: 1 cup = 1/4 kg, 1 kg = 1/50 sack
@@ -111,6 +113,9 @@ namespace Tests
             Assert.Equal("Bread", item.GetItemData(loaf).Rows[0][1]);
             Assert.Equal(id, item.GetItemId(loaf));
             Assert.Equal("C-Bread Bread", item.GetCodeName(loaf));
+            Assert.True(Data.Under("de-DE", () => item.SetPrice(id, 22.5, loaf, 38.75, 2, true)));
+            Assert.Equal(22.5, item.GetItemCost(loaf));
+            Assert.Equal(38.75, item.GetItemPrice(loaf));
 
             item.ItemUnit(id, "slice");
             Assert.False(item.IsPriced(id, item.GetUnitId("slice", id)));
@@ -151,7 +156,8 @@ namespace Tests
             Assert.True(item.DelOnHoldItem(Convert.ToInt32(hold[3])));
             Assert.Equal(0, item.LoadOnHoldItems(id).Rows.Count);
 
-            Assert.True(item.SetDamage(tray, 1));
+            Assert.True(Data.Under("en-GB", () => item.SetDamage(tray, 1)));
+            Assert.Equal(DateTime.Today, Convert.ToDateTime(ds.GetData("SELECT damageSetDate FROM ItemUnit WHERE id=@id", new SqlParameter("@id", tray)).Rows[0][0]));
         }
 
         [Fact]

@@ -26,6 +26,9 @@ namespace Tests
             Assert.Equal("Ann", credit.Rows[0][1]);
             Assert.Equal(1500.0, Convert.ToDouble(credit.Rows[0][2]));
 
+            int other = Data.Person(ds, 1, "clerk-p2"); // new staff share no code
+            Assert.NotEqual(person.GetPerson(emp).Rows[0][2], person.GetPerson(other).Rows[0][2]);
+
             Assert.False(person.IsAdmin(emp));
             Assert.True(person.SetEmployeeExtra(emp, 1, 0));
             Assert.True(person.IsAdmin(emp));

@@ -53,6 +53,21 @@ namespace Tests
             Assert.Equal("Nails", delivery.LoadDeliveryItems(deliveryId, true, 0).Rows[0][1]);
             Assert.Equal(1, delivery.UpdateCost(deliveryId, item, 85));
             Assert.Equal(85.0, Convert.ToDouble(delivery.LoadDeliveryItems(deliveryId, false, item).Rows[0][4]));
+
+            // fractions on a machine with a decimal comma
+            order.Rows[0][2] = "2,5"; // as entered there
+            Assert.True(Data.Under("de-DE", () => po.NewPO(2, vendor, DateTime.Now, order)));
+            poId = Convert.ToInt32(po.GetUndelivered().Rows.Cast<DataRow>().Last(r => Convert.ToInt32(r[2]) == vendor)[0]);
+            Assert.Equal(2.5, Convert.ToDouble(po.GetPOItems(poId).Rows[0][2]));
+            Assert.True(Data.Under("de-DE", () => delivery.NewDelivery(2, poId, new[] { item }, new[] { 2.5 }, new[] { kg }, new[] { 80.5 }, "")));
+            deliveryId = Convert.ToInt32(delivery.LoadDelivery(DateTime.Today, DateTime.Today).Rows.Cast<DataRow>().First(r => Convert.ToInt32(r[1]) == poId)[0]);
+            Assert.Equal(1, Data.Under("de-DE", () => delivery.UpdateCost(deliveryId, item, 85.25)));
+            DataRow line = delivery.LoadDeliveryItems(deliveryId, false, item).Rows[0];
+            Assert.Equal(2.5, Convert.ToDouble(line[2]));
+            Assert.Equal(85.25, Convert.ToDouble(line[4]));
+
+            // an order without lines is saved as its header
+            Assert.True(po.NewPO(2, vendor, DateTime.Now, Data.Lines()));
         }
 
         [Fact]
@@ -72,7 +87,7 @@ namespace Tests
 
             // outgoing: a transaction without customer
             Transaction t = new Transaction(ds);
-            t.NewTransaction(2, 0, 0, DateTime.Now, Data.Lines(Data.Line(item, 0, 2, tube, 10)), 1, 0, 0, "to branch 2");
+            t.NewTransaction(2, 0, 0, DateTime.Now, Data.Lines(Data.Line(item, 0, 2, tube, 10)), 0, 0, 0, "to branch 2");
             int trx = t.LastTransactionId();
             DataRow outgoing = delivery.LoadStocksTransferTransaction(DateTime.Today, DateTime.Today).Rows.Cast<DataRow>().Last();
             Assert.Equal(trx, Convert.ToInt32(outgoing[2]));

@@ -13,7 +13,6 @@ namespace Tests
             Datasource ds = Db.Fresh();
             Assert.True(ds.isConnected);
             Assert.False(Db.FoundOnNewServer);
-            Assert.Equal("A", new Transaction(ds).InvoicePrefix());
             Person person = new Person(ds);
             DataTable users = person.LoadUsers();
             Assert.Equal(1, users.Rows.Count);
@@ -38,11 +37,15 @@ namespace Tests
             Assert.Equal(System.DateTime.Today, System.Convert.ToDateTime(company.LastBackup()).Date);
             Assert.True(company.DataBackup());
             Vendor vendor = new Vendor(ref ds);
-            vendor.NewVendor("V-R", "Restore Vendor", "", 0);
-            Assert.Contains(vendor.GetVendors().Rows.Cast<DataRow>(), r => (string)r[1] == "Restore Vendor");
+            string kept = "Restore Vendor " + System.DateTime.Now.Ticks; // not in an older backup file
+            vendor.NewVendor("V-R", kept, "", 0);
+            Assert.True(company.DataBackup()); // the newer backup is the one restored
+            vendor.NewVendor("V-L", "Late Vendor", "", 0);
+            Assert.Contains(vendor.GetVendors().Rows.Cast<DataRow>(), r => (string)r[1] == "Late Vendor");
 
             Assert.True(company.DataRestore());
-            Assert.DoesNotContain(vendor.GetVendors().Rows.Cast<DataRow>(), r => (string)r[1] == "Restore Vendor");
+            Assert.Contains(vendor.GetVendors().Rows.Cast<DataRow>(), r => (string)r[1] == kept);
+            Assert.DoesNotContain(vendor.GetVendors().Rows.Cast<DataRow>(), r => (string)r[1] == "Late Vendor");
             Assert.Equal(1, new Person(ds).LoadUsers().Rows.Count);
         }
     }

@@ -39,8 +39,9 @@ namespace Tests
             DataTable lines = t.LoadInvoiceItems(cash);
             Assert.Equal(16.0, t.LoadInvoiceAmount(Convert.ToInt32(lines.Rows[0][9])));
             Assert.True(Has(t.LoadInvoice(day), 4, cash));
-            Assert.True(Has(t.LoadInvoice(0, 0, 1), 2, cash));
+            Assert.True(Has(t.LoadInvoice(0, 0, 0), 2, cash));
             Assert.True(Has(t.LoadTransaction(emp, day, day, false, 0), 0, cash));
+            Assert.True(Has(Data.Under("en-GB", () => t.LoadTransaction(emp, day.Date, day, false, 0)), 0, cash));
             Assert.True(Has(t.LoadTransaction(cash, cash), 0, cash));
             Assert.True(Has(t.LoadTransaction(day), 2, cash));
             Assert.True(Has(t.LoadTransaction(day.Date, day.Date), 0, cash));
@@ -48,14 +49,14 @@ namespace Tests
             Assert.Equal(2.0, Convert.ToDouble(t.ReleasedInventory(item, day.Date).Rows[0][0]));
             Assert.False(t.IsReturned(cash));
 
-            int exchange = Data.Sale(ds, emp, cust, 10, day.AddMinutes(5), Data.Lines(Data.Line(item, 8, 1, pc, 5)), cash);
+            int exchange = Data.Sale(ds, emp, cust, 10, day.AddMinutes(5), Data.Lines(Data.Line(item, 8, 1, pc, 5), Data.Line(item, 3, 1, pc, 2)), cash);
             Assert.True(t.IsReturned(cash));
             Assert.Equal(cash, t.GetReferredId(exchange));
             Assert.Equal(cash, t.ReturnedInvoice(exchange));
             Assert.Equal(exchange, Convert.ToInt32(t.LoadReturnExchange(day).Rows.Cast<DataRow>().First(r => Convert.ToInt32(r[2]) == cash)[3]));
             Assert.Equal("buyer-s", t.LoadReturnedTransaction(day, day).Rows.Cast<DataRow>().First(r => Convert.ToInt32(r[0]) == cash)[1]);
             Assert.Equal(2.0, Convert.ToDouble(t.ReturnedInventory(item, day.Date).Rows[0][0]));
-            Assert.Equal(12.0, t.ExchangedSales(exchange, 20));
+            Assert.Equal(9.0, t.ExchangedSales(exchange, 20));
             Assert.False(Has(t.LoadTransaction(cust, day, day, true, 0), 0, cash));
             Assert.True(Has(t.LoadTransaction(cust, day, day, true, 0), 0, exchange));
         }
@@ -93,8 +94,9 @@ namespace Tests
             Assert.Equal(100.0, t.GetTotalCredit(emp, day, day, true));
             Assert.Equal(100.0, t.GetTotalCredit(credit, cash));
 
-            Assert.True(t.NewCustPayment(emp, cust, 30, 0));
+            Assert.True(Data.Under("en-GB", () => t.NewCustPayment(emp, cust, 30, 0)));
             Assert.Equal(30.0, t.CustPayment(cust));
+            Assert.Equal(DateTime.Today, Convert.ToDateTime(t.LoadCustPayment(cust).Rows[0][0]).Date);
             int pmt = Convert.ToInt32(t.LoadCustPayment(cust).Rows[0][3]);
             Assert.True(t.NewCustPayment(emp, cust, 40, pmt));
             Assert.Equal(40.0, t.GetTotalCustPayment(cust));
@@ -132,7 +134,7 @@ namespace Tests
             Assert.Equal(60.0, t.GetTotalCost(day.Date));
 
             Assert.Equal(1, t.SalesDeclaration(emp, DateTime.Now, 100, 5, 3, a, b, 30, 132, 0));
-            DataRow sd = t.LoadSalesDeclaration(DateTime.Today, DateTime.Today).Rows.Cast<DataRow>().First(r => Convert.ToInt32(r[2]) == a);
+            DataRow sd = Data.Under("en-GB", () => t.LoadSalesDeclaration(DateTime.Today, DateTime.Today)).Rows.Cast<DataRow>().First(r => Convert.ToInt32(r[2]) == a);
             int id = Convert.ToInt32(sd[11]);
             Assert.Equal(132.0, Convert.ToDouble(sd[8]));
             Assert.Equal("", t.SalesDeclarationNote(id, "short 2", false));

@@ -42,8 +42,9 @@ namespace Lanrovo
             if (GetInvoicePrefixId(invPrefix) > 0)
                 return false;
 
+            // The very first prefix has no current one to switch from.
             sql = "UPDATE InvoiceNumber SET isCurrent= 0 WHERE isCurrent= 1;";
-            if (datasource.ExecSql(sql) > 0)
+            if (new Transaction(datasource).InvoicePrefix().Length == 0 || datasource.ExecSql(sql) > 0)
             {
                 sql = "INSERT INTO InvoiceNumber(dateSet, userId, invPrefix, startingInvoice, isCurrent) VALUES('"
                     + u.MysqlDateTime(DateTime.Now) + "', " + uid + ", '" + u.SqlString(invPrefix) + "'," + invStart + ", 1)";

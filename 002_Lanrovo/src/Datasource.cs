@@ -90,6 +90,7 @@ namespace Lanrovo
             // The table is built by hand with unnamed columns (Column1, Column2 and so on), so
             // callers must read values by position, not by name.
             DataTable dtr = new DataTable();
+            SqlDataReader dr = null;
 
             try
             {
@@ -98,7 +99,7 @@ namespace Lanrovo
                 if (parameters != null)
                     cmd.Parameters.AddRange(parameters);
 
-                SqlDataReader dr = cmd.ExecuteReader();
+                dr = cmd.ExecuteReader();
 
                 Object[] v = new object[dr.FieldCount];
                 for (int c = 0; c < dr.FieldCount; c++)
@@ -120,11 +121,16 @@ namespace Lanrovo
                 }
                 dr.Close();
             }
-            catch
+            catch (Exception e)
             {
+                // The caller gets an empty table, or only the rows read before the error.
+                MessageBox.Show(e.Message);
             }
-            // Any error is swallowed. The caller gets an empty table, or only the rows read before
-            // the error, with no message shown.
+            finally
+            {
+                // A reader left open would refuse every later command on the shared connection.
+                if (dr != null) dr.Close();
+            }
             return dtr;
         }
 
@@ -688,12 +694,12 @@ namespace Lanrovo
         {
             bool result = false;
 
-            // The backup always goes to the same fixed file. SQL Server appends a new backup set
-            // to an existing file by default.
+            // The backup always goes to the same fixed file. INIT overwrites the set it holds, as
+            // DataRestore reads the file's first set.
             string sp = @"C:\DradarixData\SiDb.bkp";
             // BACKUP runs against SiDb by name, so it works whichever database the connection is
             // currently on.
-            string sql = "BACKUP DATABASE SiDb TO DISK = '" + sp + "';";
+            string sql = "BACKUP DATABASE SiDb TO DISK = '" + sp + "' WITH INIT;";
             
             try
             {
@@ -763,9 +769,6 @@ namespace Lanrovo
             cmd.CommandText = sql; // set sql
             try
             {
-                cmd.ExecuteNonQuery();
-                // ResetInvoice only switches from a current prefix, so the first one is seeded here.
-                cmd.CommandText = "INSERT INTO InvoiceNumber(dateSet, userId, invPrefix, startingInvoice, isCurrent) VALUES('2016-01-04', 0, 'A', 1, 1);";
                 cmd.ExecuteNonQuery();
             }
             catch { /* table already exists? yes move on */ }

@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Data.SqlClient;
 
 namespace Lanrovo {
 	/// <summary>
@@ -17,8 +18,7 @@ namespace Lanrovo {
 
 		/// <summary>
 		/// itemId, qty, uids and cost are parallel arrays indexed together, so each must be at
-		/// least as long as itemId. Returns the result of the header insert, or of the last item
-		/// insert if there are items.
+		/// least as long as itemId. Returns whether the header and each item were inserted.
 		/// </summary>
 		public bool NewDelivery(int empId, int poId, int[] itemId, double[] qty, int[] uids, double[] cost, string remStocksTransfer) {
 			bool ret = false;
@@ -28,8 +28,8 @@ namespace Lanrovo {
 			
 			if (ret) {
 				// For a purchase order the header is found by its poId. A stock transfer shares
-				// poId 0 with every other transfer, so its header is taken as the highest Delivery
-				// id instead.
+				// poId 0 with every other transfer, so its header is the row this connection has
+				// just inserted.
 				int deliveryId = GetDeliveryId(poId);
 				if (remStocksTransfer.Length > 0)
 					deliveryId = GetLastId();
@@ -39,10 +39,8 @@ namespace Lanrovo {
 					return false;
 
 				for (int x=0; x<itemId.Length; x++) {
-					sql = "INSERT INTO DeliveryItem(deliveryId, itemId, qty, unitId, cost) VALUES("+deliveryId+", "+itemId[x]+", "+qty[x]+", "+uids[x]+", "+cost[x]+")";
-					// Each insert overwrites ret, so an earlier failed item is not reflected in
-					// the return value.
-					ret = Convert.ToBoolean(datasource.ExecSql(sql));
+					sql = "INSERT INTO DeliveryItem(deliveryId, itemId, qty, unitId, cost) VALUES("+deliveryId+", "+itemId[x]+", @qty, "+uids[x]+", @cost)";
+					ret &= Convert.ToBoolean(datasource.ExecSql(sql, new SqlParameter("@qty", qty[x]), new SqlParameter("@cost", cost[x])));
 				}
 			}
 
@@ -62,10 +60,10 @@ namespace Lanrovo {
 		}
 
 		/// <summary>
-		/// Returns the newest Delivery id, or 0 on an empty table.
+		/// Returns the id of the Delivery row this connection inserted last, not another client's.
 		/// </summary>
 		private int GetLastId() {
-			sql = "SELECT id FROM Delivery ORDER BY id DESC;";
+			sql = "SELECT @@IDENTITY;";
 			DataTable dt = datasource.GetData(sql);
 			if (dt.Rows.Count == 0)
 				return 0;
@@ -154,8 +152,8 @@ namespace Lanrovo {
 
 		public int UpdateCost(int deliveryId, int itemId, double cost) {
 			// Returns what ExecSql returns for the update.
-			sql = "UPDATE DeliveryItem SET cost="+cost+" WHERE deliveryId= "+deliveryId+" AND itemId="+itemId+";";
-			return datasource.ExecSql(sql);
+			sql = "UPDATE DeliveryItem SET cost=@cost WHERE deliveryId= "+deliveryId+" AND itemId="+itemId+";";
+			return datasource.ExecSql(sql, new SqlParameter("@cost", cost));
 		}
 	}
 }

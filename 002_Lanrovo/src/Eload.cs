@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Data.SqlClient;
 
 namespace Lanrovo
 {
@@ -134,10 +135,12 @@ namespace Lanrovo
             sql = "SELECT Transactionx.id, Transactionx.transactionDate, TransactionItem.id, TransactionItem.netAmount, " +
                 "TransactionItem.unitId FROM Transactionx, TransactionItem WHERE TransactionItem.isEload = 1 AND " +
                 "Transactionx.id = TransactionItem.transactionId AND Transactionx.currentId = 0 " +
+                "AND TransactionItem.itemId IN (SELECT id FROM EloadType WHERE networkId=@networkId) " +
                 "AND Transactionx.transactionDate >='" +
-                from.ToShortDateString() + "' AND Transactionx.transactionDate <'" + until.AddDays(1).ToShortDateString() +
+                u.MysqlDateTime(from.Date) + "' AND Transactionx.transactionDate <'" + u.MysqlDateTime(until.AddDays(1).Date) +
                 "';";
-            return ds.GetData(sql);
+            // An eload line's itemId is its eload type, as NewTransaction writes it.
+            return ds.GetData(sql, new SqlParameter("@networkId", networkId));
         }
 
         public int SetEloadCredits(int empId, int networkId, double prevBal, double newBal, string details)

@@ -164,10 +164,9 @@ namespace Lanrovo {
 		}
 
 		public DataTable LoadExpenseRecord(int eid, DateTime from, DateTime until) {
-			// eid is matched against the entry's own id column.
 			string sql = "SELECT expense1Date, expense1Amount, note1, id  FROM ExpenseEntry WHERE expense1Date >= CAST('"+
 				u.MysqlDateTime(Convert.ToDateTime(from.ToShortDateString()))+"' AS DATETIME) AND expense1Date < CAST('"+
-				u.MysqlDateTime(Convert.ToDateTime(until.AddDays(1).ToShortDateString()))+"' AS DATETIME) AND id="+eid+";";
+				u.MysqlDateTime(Convert.ToDateTime(until.AddDays(1).ToShortDateString()))+"' AS DATETIME) AND expense1Id="+eid+";";
 			
 			return ds.GetData(sql);
 		}

@@ -1,11 +1,13 @@
 using System;
 using System.Data;
+using System.Data.SqlClient;
 
 namespace Lanrovo
 {
     /// <summary>
     /// Data access for items, units, prices, conversions, stock resets, holds and damage. Every
-    /// query is built by string concatenation and run through the shared datasource.
+    /// query is built by string concatenation, but for the prices that SetPrice passes as
+    /// parameters, and run through the shared datasource.
     /// </summary>
     public class Item
     {
@@ -85,16 +87,16 @@ namespace Lanrovo
                 // New prices are always stored with isCurrentPrice set to 1. The update branch
                 // never changes that flag.
                 sql = "INSERT INTO ItemUnitPrice(itemId, purchase, unitId, selling, empId, datePriced, isCurrentPrice) VALUES("
-                   + itemId + ", " + purchase + ", " + unitId + ", " + selling + ", " + personId + ", '" 
+                   + itemId + ", @purchase, " + unitId + ", @selling, " + personId + ", '" 
                    + u.MysqlDateTime(DateTime.Now) + "', " + 1 + ")";
             }
             else
             {
-                sql = "UPDATE ItemUnitPrice SET purchase=" + purchase + ", selling= " + selling 
+                sql = "UPDATE ItemUnitPrice SET purchase=@purchase, selling= @selling" 
                     + ", empId=" + personId + ", datePriced='" + u.MysqlDateTime(DateTime.Now) + "' WHERE itemId= "
                     + itemId + " AND unitId=" + unitId;
             }
-              return Convert.ToBoolean(datasource.ExecSql(sql));
+              return Convert.ToBoolean(datasource.ExecSql(sql, new SqlParameter("@purchase", purchase), new SqlParameter("@selling", selling)));
         }
 
         public bool IsPriced(int itemId, int unitId)
@@ -545,6 +547,8 @@ namespace Lanrovo
                         val = datasource.ExecScalar(sql);
                         if (!Convert.IsDBNull(val))
                             toVal = Convert.ToDouble(val);
+                        if (unitIdTo == grdUid) // the stored row from grdUid to uid itself
+                            toVal = 1;
                         if (toVal > 0)
                         {
                             conversion = 1 / toVal;
@@ -567,9 +571,7 @@ namespace Lanrovo
 
         public bool SetDamage(int uid, double qty)
         {
-            // The damage date uses the short date format of the current culture, unlike the other
-            // dates, which go through MysqlDateTime.
-            sql = "UPDATE ItemUnit SET damageSetDate ='" + DateTime.Today.ToShortDateString() + "',  damageQty=" + qty + " WHERE id=" + uid + ";";
+            sql = "UPDATE ItemUnit SET damageSetDate ='" + u.MysqlDateTime(DateTime.Today) + "',  damageQty=" + qty + " WHERE id=" + uid + ";";
             return Convert.ToBoolean(datasource.ExecSql(sql));
         }
         //on-hold Items

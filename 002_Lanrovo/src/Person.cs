@@ -31,8 +31,8 @@ namespace Lanrovo
         {
             string code = String.Empty;
 
-            if (type == 1) // staff
-                code = "e2fc714c4727ee9395f324cd2e7f331f";
+            if (type == 1) // staff: a code no one knows, until ChangeCode sets theirs
+                code = Guid.NewGuid().ToString("N");
             
             sql = "INSERT INTO Person(personType, code1, lastname, firstname, middlename, nickname, birthDate, " +
                 "address, email, telephone, mobile, isSc) VALUES(" +

@@ -94,12 +94,14 @@ namespace Lanrovo {
 			Rectangle rectangle = new Rectangle(1, y, 847, 32);
 			if (report == 9)
 				rectangle = new Rectangle(1, y, 1060, 32);
-			DrawText(g, header[0], new Font("Verdana", 20), Brushes.Blue, rectangle, sf);
+			using (Font title = new Font("Verdana", 20))
+				DrawText(g, header[0], title, Brushes.Blue, rectangle, sf);
 
 			rectangle = new Rectangle(1, y+35, 847, 20);
 			if (report == 9)
 				rectangle = new Rectangle(1, y+35, 1060, 32);
-			DrawText(g, header[1], new Font("Verdana", 12), brush, rectangle, sf);
+			using (Font subtitle = new Font("Verdana", 12))
+				DrawText(g, header[1], subtitle, brush, rectangle, sf);
 
 			y += 60;
 
@@ -175,7 +177,7 @@ namespace Lanrovo {
 			for (int i=0;i<columns;i++) {
 				rectangle = new Rectangle(x, y, w[i], 20);
 				sf.Alignment = StringAlignment.Center;
-				g.DrawRectangle(new Pen(Brushes.Gray), rectangle);
+				g.DrawRectangle(Pens.Gray, rectangle);
 				DrawText(g, body[count], font, brush, rectangle, sf);
 				count++;
 				x = x + w[i];
@@ -279,7 +281,7 @@ namespace Lanrovo {
 			if (report == 9)
 				rectangle2 = new Rectangle(240, 820, 600, 20);
 			sf.Alignment = StringAlignment.Center;
-			DrawText(g, "Page " + Convert.ToString(pgNum-1)+" of " + Convert.ToString(pgCount), new Font("Verdana",8), Brushes.Blue, rectangle2, sf);
+			DrawText(g, "Page " + Convert.ToString(pgNum-1)+" of " + Convert.ToString(pgCount), font, Brushes.Blue, rectangle2, sf);
 		}
 	}
 }

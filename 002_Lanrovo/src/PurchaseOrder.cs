@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Data.SqlClient;
 namespace Lanrovo
 {
     public class PurchaseOrder
@@ -25,13 +26,15 @@ namespace Lanrovo
                 t = datasource.GetData(sql);
                 if (t.Rows.Count > 0)
                 {
+                    // The order is saved when its header and each of its lines are.
+                    b = true;
                     for (int i = 0; i < orderedItems.Rows.Count; i++)
                     {
                         sql = "INSERT INTO PurchaseOrderItem(poId, itemId, unitId, qty) VALUES(" +
                             Convert.ToInt32(t.Rows[0][0]) + ", " + Convert.ToInt32(orderedItems.Rows[i][0]) +
                             ", " + Convert.ToInt32(orderedItems.Rows[i][3]) + ",  " +
-                            Convert.ToDouble(orderedItems.Rows[i][2]) + ")";
-                        b = Convert.ToBoolean(datasource.ExecSql(sql));
+                            "@qty)";
+                        b &= Convert.ToBoolean(datasource.ExecSql(sql, new SqlParameter("@qty", Convert.ToDouble(orderedItems.Rows[i][2]))));
                     }
                 }
             }

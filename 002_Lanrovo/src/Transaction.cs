@@ -70,15 +70,15 @@ namespace Lanrovo
                                 Convert.ToDouble(item.Rows[i][3]) + "," + Convert.ToDouble(item.Rows[i][4]) + ","  + Convert.ToDouble(item.Rows[i][5]) + ", " + 
                                 Convert.ToInt32(item.Rows[i][6]) + ", " + invoiceNumb + ", " + Convert.ToDouble(item.Rows[i][7]) + ", " + Convert.ToInt32(item.Rows[i][8]) + ");";
 
-                            // isSaved is overwritten by each item insert, so after the loop it
-                            // reflects only the last item. A failed earlier item does not stop the
-                            // return-handling step below.
-                            isSaved = Convert.ToBoolean(datasource.ExecSql(sql));
+                            // A failed item leaves isSaved false, and the return-handling step
+                            // below is skipped.
+                            bool itemSaved = Convert.ToBoolean(datasource.ExecSql(sql));
+                            isSaved &= itemSaved;
 
                             // Column 8 is the eload flag; a nonzero value means this line is a
                             // prepaid load and needs a dispense record and a network balance
                             // deduction.
-                            if (Convert.ToInt32(item.Rows[i][8]) > 0 & isSaved)
+                            if (Convert.ToInt32(item.Rows[i][8]) > 0 & itemSaved)
                             {
                                 // The highest TransactionItem id is taken as the row just
                                 // inserted; this holds only if no other insert into
@@ -101,7 +101,7 @@ namespace Lanrovo
                         }
                     }
 
-                    // The exchange step runs only if the last item saved. The old invoice points
+                    // The exchange step runs only if every item saved. The old invoice points
                     // at the new one through currentId, which makes currentId > 0 the "returned"
                     // marker used throughout this class.
                     if (isSaved & returnedInv > 0)
@@ -109,7 +109,7 @@ namespace Lanrovo
                         sql = "UPDATE Transactionx SET currentId =" + trxId + " WHERE id =" + returnedInv + ";";
                         isSaved = Convert.ToBoolean(datasource.ExecSql(sql));
 
-                        sql = "SELECT unitId, cost FROM TransactionItem WHERE transactionId= " + returnedInv + " AND isEload=1;";
+                        sql = "SELECT itemId, cost FROM TransactionItem WHERE transactionId= " + returnedInv + " AND isEload=1;";
                         dt = datasource.GetData(sql);
                         // The negated cost is passed, so UpDateEloadBalance adds the returned
                         // invoice's eload cost back to the network balance. For example, cost 50
@@ -119,9 +119,9 @@ namespace Lanrovo
                     }
                 }
             }
-            
-            // This is true when the header insert affected no rows, because isSaved starts true
-            // and only the insert's success branch changes it.
+            else
+                isSaved = false;
+
             return isSaved;
         }
 
@@ -167,7 +167,7 @@ namespace Lanrovo
              // Only unreturned (currentId=0), non-eload lines with a customer are listed. The
              // upper bound is the day after 'to', so the whole of 'to' is included.
              sql = "SELECT Transactionx.id, TransactionItem.itemId, TransactionItem.price, TransactionItem.qty, TransactionItem.totalAmount, TransactionItem.discount, TransactionItem.netAmount, TransactionItem.unitId FROM Transactionx, TransactionItem WHERE " + s + 
-                " AND Transactionx.transactionDate >= '" + from + "' AND Transactionx.transactionDate < '" + to.AddDays(1).ToShortDateString() + 
+                " AND Transactionx.transactionDate >= '" + u.MysqlDateTime(from) + "' AND Transactionx.transactionDate < '" + u.MysqlDateTime(to.AddDays(1).Date) + 
                 "' AND TransactionItem.isEload =0 AND Transactionx.id = TransactionItem.transactionId AND Transactionx.currentId =0 AND Transactionx.customerId > 0 ORDER BY Transactionx.id DESC;";
 
             return datasource.GetData(sql);
@@ -212,8 +212,9 @@ namespace Lanrovo
         {
             sql = "SELECT Transactionx.invoiceIdPrefix, TransactionItem.invoiceNumb FROM Transactionx INNER JOIN TransactionItem ON Transactionx.id = TransactionItem.transactionId WHERE Transactionx.id =" + trxId + ";";
             DataTable dt = datasource.GetData(sql);
-            // Rows[0] is read without a count check, so an id with no items throws. The number is
-            // zero-padded to five digits, so prefix "A" and 42 give "A 00042".
+            // An id with no items has no number. The number is zero-padded to five digits, so
+            // prefix "A" and 42 give "A 00042".
+            if (dt.Rows.Count == 0) return string.Empty;
             return InvoicePrefix(Convert.ToInt32(dt.Rows[0][0])) + " " + (Convert.ToString(dt.Rows[0][1])).PadLeft(5, '0');
         }
 
@@ -352,9 +353,9 @@ namespace Lanrovo
 
         public double ExchangedSales(int currentId, double amount)
         {
-            // ExecScalar gives only the first netAmount of currentId. For example, amount 500 with
-            // first line 300 gives 200.
-            sql = "SELECT netAmount FROM TransactionItem WHERE transactionId=" + currentId + ";";
+            // The net amounts of all lines of currentId are taken off. For example, amount 500 with
+            // lines of 300 and 100 gives 100.
+            sql = "SELECT COALESCE(sum(netAmount), 0) FROM TransactionItem WHERE transactionId=" + currentId + ";";
             object o = datasource.ExecScalar(sql);
             if (Convert.IsDBNull(o)) return 0;
             double d = Convert.ToDouble(o);
@@ -464,7 +465,7 @@ namespace Lanrovo
             // pmtId 0 inserts a new payment dated now. Otherwise the existing payment's amount and
             // employee are overwritten, and its date is kept.
             if (pmtId == 0)
-                sql = "INSERT INTO CustPayment(empId, custId, pmtDate, pmtAmount) VALUES(" + empId + ", " + custId + ", '" + DateTime.Now + "', " + amt + ");";
+                sql = "INSERT INTO CustPayment(empId, custId, pmtDate, pmtAmount) VALUES(" + empId + ", " + custId + ", '" + u.MysqlDateTime(DateTime.Now) + "', " + amt + ");";
             else 
                 sql = "UPDATE CustPayment SET empId= " + empId + ", pmtAmount=" + amt + " WHERE id= " + pmtId + ";";
             return Convert.ToBoolean(datasource.ExecSql(sql));
@@ -577,7 +578,7 @@ namespace Lanrovo
 
         public DataTable LoadSalesDeclaration(DateTime startDate, DateTime endDate)
         {
-            sql = "SELECT empId, submitDate, trxStart, trxEnd, initFund, creditPayment, disbursement, posCash, cashOnHand, variance, note1, id FROM SalesDeclaration WHERE submitDate>= '" + startDate.ToShortDateString() + "' AND submitDate< '" + endDate.AddDays(1) + "' ORDER BY id DESC;";
+            sql = "SELECT empId, submitDate, trxStart, trxEnd, initFund, creditPayment, disbursement, posCash, cashOnHand, variance, note1, id FROM SalesDeclaration WHERE submitDate>= '" + u.MysqlDateTime(startDate.Date) + "' AND submitDate< '" + u.MysqlDateTime(endDate.AddDays(1)) + "' ORDER BY id DESC;";
             return datasource.GetData(sql);
         }
 

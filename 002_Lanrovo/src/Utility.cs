@@ -66,14 +66,14 @@ namespace Lanrovo
             if (parts[0][0] == ',') // if first value on left is ',' remove it
             {
                 parts[0] = parts[0].Remove(0, 1);
-                parts[0].Trim();
+                parts[0] = parts[0].Trim();
             }
             if (parts[0].Length > 1)
             {
                 // For negative numbers the leading separator sits after the minus sign and is
-                // dropped here.
+                // dropped here, with its space.
                 if (parts[0][0] == '-' & parts[0][1] == ',')
-                    parts[0] = parts[0].Remove(1, 1);
+                    parts[0] = parts[0].Remove(1, 2);
                 
             }
             return (parts[0] + "." + parts[1]);
