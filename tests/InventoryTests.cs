@@ -108,6 +108,8 @@ namespace Tests
             string name = Unique("Drill");
             items.NewItem("D-1", name, 0, 0, 0, 0, 100, 150, 0);
             int iid = items.ItemId(name);
+            Assert.True(Data.Under("de-DE", () => items.NewItem("D-1", name, 0, 0, 0, 0, 100.5, 150.25, iid)));
+            Assert.Equal(150.25, items.ItemValue(name));
             Assert.Equal(0, Convert.ToInt32(items.ItemInventory(iid).Rows[0][2])); // made on first look
 
             Func<int[]> stock = () => items.ItemInventory(iid).Rows[0].ItemArray.Skip(2).Select(Convert.ToInt32).ToArray();

@@ -23,13 +23,13 @@ namespace Inventory
 
 			if(iid > 0)
 			{
-				strSQL = "UPDATE Items SET ItemId =?, ItemName =?, CategoryId ="+ category +", LocationId ="+ loc +", ManufacturerId =" + manufac + ", VendorId ="+ vendor +", PurchasedPrice ="+ cost +", SellingPrice ="+ price +" WHERE Id =" + iid;
+				strSQL = "UPDATE Items SET ItemId =?, ItemName =?, CategoryId ="+ category +", LocationId ="+ loc +", ManufacturerId =" + manufac + ", VendorId ="+ vendor +", PurchasedPrice =?, SellingPrice =? WHERE Id =" + iid;
 			}
 			else
 			{
-				strSQL = "INSERT INTO Items(ItemId, ItemName, CategoryId, LocationId, ManufacturerId, VendorId, PurchasedPrice, SellingPrice) VALUES (?, ?, "+ category +", "+ loc +", "+ manufac +", "+ vendor +", "+ cost +", "+ price +")";
+				strSQL = "INSERT INTO Items(ItemId, ItemName, CategoryId, LocationId, ManufacturerId, VendorId, PurchasedPrice, SellingPrice) VALUES (?, ?, "+ category +", "+ loc +", "+ manufac +", "+ vendor +", ?, ?)";
 			}
-			return datasource.ExecSQL(strSQL, id, name);
+			return datasource.ExecSQL(strSQL, id, name, cost, price);
 		}
 		
 		public DataTable ItemList(int categoryId)

@@ -64,14 +64,14 @@ namespace Inventory
 				}
 
 				if (mm == 0)
-					ss = ss.Remove(0, 1);
+					ss = ss.Remove(0, 2);
 			}
 
 			if (ss.Length > 2)
 			{
 				char[] x = ss.ToCharArray();
 				if (x[0] == '-' & x[1] == ',')
-					ss = ss.Remove(1, 1);
+					ss = ss.Remove(1, 2);
 			}
 
 			if (v.Length > 1)
