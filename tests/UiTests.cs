@@ -42,7 +42,7 @@ namespace Tests
                 }),
                 Screen.On("FormPosCash", f =>
                 {
-                    Screen.Get<TextBox>(f, "txtInitFund").Text = "1000";
+                    Screen.Get<TextBox>(f, "txtInitFund").Text = "1, 000";
                     Screen.Get<TextBox>(f, "txtStart").Text = a.ToString();
                     Screen.Get<TextBox>(f, "txtEnd").Text = b.ToString();
                     Screen.Get<TextBox>(f, "txtCreditPmt").Text = "500";
@@ -97,6 +97,17 @@ namespace Tests
                 Screen.On("FormMain", m => m.Close()));
             Assert.Empty(lines);
             Assert.Single(po.GetUndelivered().Rows.Cast<DataRow>(), r => Convert.ToInt32(r[2]) == vendor);
+
+            // a vendor without items gives an order without lines
+            FormPOList none = new FormPOList(ds);
+            for (int c = 0; c < 4; c++) none.orderDetails.Columns.Add();
+            lines = null;
+            Screen.Run(() => none.ShowDialog(), Screen.On("FormPOList", f =>
+            {
+                lines = Column(f, "grdPurchaseOrder", 1);
+                Screen.Click(f, "btnCancel");
+            }));
+            Assert.Empty(lines);
         }
 
         [Fact]

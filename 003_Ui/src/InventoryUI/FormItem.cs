@@ -109,6 +109,7 @@ namespace InventoryUI
             f.Location = new Point(Location.X + 3, Location.Y + 25);
             f.Text = "Categories";
             f.ShowDialog();
+            f.Dispose();
             // ShowDialog blocks, so reloading here picks up any changes made in the sub-dialog.
             // Clearing the items drops the current pick in this combo.
             ComboData("Categories", "Category");
@@ -120,6 +121,7 @@ namespace InventoryUI
             f.Location = new Point(Location.X + 3, Location.Y + 25);
             f.Text = "Locations";
             f.ShowDialog();
+            f.Dispose();
             ComboData("Locations", "Location");
         }
 
@@ -129,6 +131,7 @@ namespace InventoryUI
             f.Location = new Point(Location.X + 3, Location.Y + 25);
             f.Text = "Manufacturers";
             f.ShowDialog();
+            f.Dispose();
             ComboData("Manufacturers", "Manufacturer");
         }
 
@@ -138,6 +141,7 @@ namespace InventoryUI
             f.Location = new Point(Location.X + 3, Location.Y + 25);
             f.Text = "Vendors";
             f.ShowDialog();
+            f.Dispose();
             ComboData("Vendors", "Vendor");
         }
 

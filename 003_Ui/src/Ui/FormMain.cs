@@ -46,6 +46,7 @@ namespace Ui
 		{
 			FormPosCash f = new FormPosCash(datasource);
 			f.ShowDialog();
+			f.Dispose(); // its figures stay readable
 			if (f.trxEnd == 0) return;
 			lblResult.Text = "Fund " + f.initFund + ", credit payments " + f.creditPmt + ", disbursements " +
 				f.disbursement + ", cash " + f.totalCash + ", transactions " + f.trxStart + " - " + f.trxEnd;
@@ -71,6 +72,7 @@ namespace Ui
 			for (int i = 0; i < items.Rows.Count; i++)
 				f.orderDetails.Rows.Add(items.Rows[i][0], items.Rows[i][2], 1, item.GetMaxUnitId(Convert.ToInt32(items.Rows[i][0])));
 			f.ShowDialog();
+			f.Dispose();
 		}
 
 		private void btnReturnExchange_Click(object sender, System.EventArgs e)
@@ -79,6 +81,7 @@ namespace Ui
 			f.empId = uid;
 			f.ShowDialog();
 			lblResult.Text = "Transaction " + f.trxId + ", new transaction " + f.newTrxId;
+			f.Dispose();
 		}
 
 		private void btnSalesDeclaration_Click(object sender, System.EventArgs e)
@@ -87,6 +90,7 @@ namespace Ui
 			f.uid = uid;
 			f.isAdmin = isAdmin;
 			f.ShowDialog();
+			f.Dispose();
 		}
 
 		protected override void Dispose( bool disposing )

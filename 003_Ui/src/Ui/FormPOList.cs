@@ -303,7 +303,8 @@ namespace Ui
 			// Grid rows are filled one for one from orderDetails, so a grid row index is also its
 			// data row index; the delete handler depends on this. Table columns 0..3 (item id,
 			// description, quantity, unit id) are reordered into grid columns 3, 1, 2, 4.
-			grdPurchaseOrder.Rows.Add(orderDetails.Rows.Count);
+			if (orderDetails.Rows.Count > 0)
+				grdPurchaseOrder.Rows.Add(orderDetails.Rows.Count);
 			for (int i=0; i < orderDetails.Rows.Count; i++) {
 				grdPurchaseOrder[0,i].Value = i + 1;
 				grdPurchaseOrder[1,i].Value = u.UiString(orderDetails.Rows[i][1].ToString());

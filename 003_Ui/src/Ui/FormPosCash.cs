@@ -93,11 +93,11 @@ namespace Ui
 			{
 				// The results are stored only after confirmation, so a cancelled dialog hands back
 				// zeros.
-				initFund     = System.Convert.ToDouble(txtInitFund.Text);
-				trxStart     = System.Convert.ToInt32(txtStart.Text);
-				trxEnd       = System.Convert.ToInt32(txtEnd.Text);
-				creditPmt    = System.Convert.ToDouble(txtCreditPmt.Text);
-				disbursement = System.Convert.ToDouble(txtDisbursement.Text);
+				initFund     = i;
+				trxStart     = iStart;
+				trxEnd       = iEnd;
+				creditPmt    = g;
+				disbursement = d;
 				totalCash    = c;
 
 				Close();

@@ -212,6 +212,7 @@ namespace Ui
             formSdNote.ShowDialog();
             bool isSaved = formSdNote.isSaved;
             note = formSdNote.note1;
+            formSdNote.Dispose();
             // Closing the dialog without saving leaves both the database and the grid unchanged.
             if (!isSaved) return;
 

@@ -64,6 +64,7 @@ namespace Ui
 			f.ShowDialog();
 
 			string s = f.d;
+			f.Dispose();
 			// An empty result from the calendar keeps the current date and list unchanged.
 			if (s.Length == 0) return;
 			
