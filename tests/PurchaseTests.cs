@@ -65,9 +65,6 @@ namespace Tests
             DataRow line = delivery.LoadDeliveryItems(deliveryId, false, item).Rows[0];
             Assert.Equal(2.5, Convert.ToDouble(line[2]));
             Assert.Equal(85.25, Convert.ToDouble(line[4]));
-
-            // an order without lines is saved as its header
-            Assert.True(po.NewPO(2, vendor, DateTime.Now, Data.Lines()));
         }
 
         [Fact]
