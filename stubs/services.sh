@@ -21,7 +21,7 @@ start_services() {
   # The Access driver's stand-in: psqlodbc takes host, database and user from these, and PWD from
   # the code's connection string.
   export ODBCSYSINI=/tmp/access-odbc PGHOST=127.0.0.1 PGDATABASE=inventory PGUSER=inventory
-  PGPASSWORD=YOUR_DB_PASSWORD LC_ALL=C psql -q -f "$root/001_Inventory/schema.sql" 2>&1 | grep -v NOTICE
+  PGPASSWORD=YOUR_DB_PASSWORD LC_ALL=C psql -q -f "$root/Inventory/schema.sql" 2>&1 | grep -v NOTICE
   mkdir -p "$ODBCSYSINI"
   printf '%s\n' "; Access driver stand-in: Debian's PostgreSQL ODBC driver under the Access driver's name." \
     "[Microsoft Access Driver (*.mdb)]" "Driver=$(ls /usr/lib/*/odbc/psqlodbcw.so | head -n 1)" > "$ODBCSYSINI/odbcinst.ini"
