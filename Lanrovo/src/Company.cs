@@ -68,12 +68,12 @@ namespace Lanrovo
         {
             string[] val = { "0", "x" };
             sql = "SELECT count(*) FROM InvoiceNumber";
-            int kount = Convert.ToInt32(datasource.GetData(sql).Rows[0][0]);
-            if (kount > 0)
+            int count = Convert.ToInt32(datasource.GetData(sql).Rows[0][0]);
+            if (count > 0)
             {
                 sql = "SELECT id, invPrefix FROM InvoiceNumber";
                 DataTable d = datasource.GetData(sql);
-                for (int i = 0; i < kount; i++)
+                for (int i = 0; i < count; i++)
                 {
                     if (inv.Contains(Convert.ToString(d.Rows[i][1])))
                     {
@@ -138,7 +138,7 @@ namespace Lanrovo
             DataTable d = datasource.GetData(sql);
             if (d.Rows.Count == 0)
             {
-                sql = "INSERT INTO SoftwareUse(checkInCount) VALUES(" + 1 + ");";
+                sql = "INSERT INTO SoftwareUse(checkInCount) VALUES(1);";
                 if (datasource.ExecSql(sql) > 0)
                     i = 1;
             }

@@ -145,7 +145,7 @@ namespace Lanrovo
             {
                 cmd = this.conn.CreateCommand();
                 cmd.CommandText = sql;
-                result = (Int32)cmd.ExecuteNonQuery();
+                result = cmd.ExecuteNonQuery();
             }
             catch (Exception e)
             {
@@ -291,7 +291,7 @@ namespace Lanrovo
 
             ExpenseEntry();
 
-            Backup1();
+            BackupDate();
             
             SalesDeclaration();
 
@@ -678,7 +678,7 @@ namespace Lanrovo
             catch { /* table already exists? yes move on */ }
         }
 
-        private void Backup1()
+        private void BackupDate()
         {
             string sql = "CREATE TABLE BackupDate(id int identity, primary key(id), backupDate datetime);";
             cmd = conn.CreateCommand();
@@ -730,11 +730,11 @@ namespace Lanrovo
             if (dtr.Rows.Count == 0) return result;
 
             // continue
-            string logName = Convert.ToString(dtr.Rows[0][0]);
-            string fileName = Convert.ToString(dtr.Rows[1][0]);
+            string dataName = Convert.ToString(dtr.Rows[0][0]);
+            string logName = Convert.ToString(dtr.Rows[1][0]);
             
             // REPLACE overwrites the current SiDb with the contents of the backup.
-            sql = "RESTORE DATABASE SiDb FROM DISK = '" + sp + "' WITH MOVE '" + logName + "' TO '" + sdd + "SiDb.mdf', MOVE '" + fileName + "' TO '" + sdd + "SiDb_log.ldf', REPLACE;";
+            sql = "RESTORE DATABASE SiDb FROM DISK = '" + sp + "' WITH MOVE '" + dataName + "' TO '" + sdd + "SiDb.mdf', MOVE '" + logName + "' TO '" + sdd + "SiDb_log.ldf', REPLACE;";
 
             try
             {

@@ -75,7 +75,7 @@ namespace Lanrovo
             if (Convert.IsDBNull(o))
                 return string.Empty;
             else
-                return (Convert.ToString(o));
+                return Convert.ToString(o);
         }
 
         public bool SetPrice(int itemId,double purchase, int unitId, double selling, int personId, bool hasPrice)
@@ -88,7 +88,7 @@ namespace Lanrovo
                 // never changes that flag.
                 sql = "INSERT INTO ItemUnitPrice(itemId, purchase, unitId, selling, empId, datePriced, isCurrentPrice) VALUES("
                    + itemId + ", @purchase, " + unitId + ", @selling, " + personId + ", '" 
-                   + u.MysqlDateTime(DateTime.Now) + "', " + 1 + ")";
+                   + u.MysqlDateTime(DateTime.Now) + "', 1)";
             }
             else
             {
@@ -214,8 +214,7 @@ namespace Lanrovo
             DataTable dt = datasource.GetData(sql);
             if(dt.Rows.Count == 0)
                 return string.Empty;
-            String result = Convert.ToString(dt.Rows[0][0]) + " " + Convert.ToString(dt.Rows[0][1]);
-            return result;
+            return Convert.ToString(dt.Rows[0][0]) + " " + Convert.ToString(dt.Rows[0][1]);
         }
         public bool NewDiscount(double amount, string description)
         {
@@ -331,10 +330,8 @@ namespace Lanrovo
 
         public bool UpdateResetQty(int itemId, double qty, int resetId, int unitId)
         {
-            bool updated;
             sql = "UPDATE Item SET resetQty=" + qty + " WHERE id=" + itemId;
-            updated = Convert.ToBoolean(datasource.ExecSql(sql));
-            return updated;
+            return Convert.ToBoolean(datasource.ExecSql(sql));
         }
         //load units, which include base unit
         public DataTable LoadUnits(int itemId)

@@ -95,7 +95,7 @@ namespace Lanrovo
                                     // 7), and only after the dispense row was written. Column 0 is
                                     // passed as the eload type id here.
                                     if (datasource.ExecSql(sql) > 0)
-                                       UpDateEloadBalance(Convert.ToInt32(item.Rows[i][0]), Convert.ToDouble(item.Rows[i][7]));   
+                                       UpdateEloadBalance(Convert.ToInt32(item.Rows[i][0]), Convert.ToDouble(item.Rows[i][7]));   
                                 }
                             }
                         }
@@ -111,11 +111,11 @@ namespace Lanrovo
 
                         sql = "SELECT itemId, cost FROM TransactionItem WHERE transactionId= " + returnedInv + " AND isEload=1;";
                         dt = datasource.GetData(sql);
-                        // The negated cost is passed, so UpDateEloadBalance adds the returned
+                        // The negated cost is passed, so UpdateEloadBalance adds the returned
                         // invoice's eload cost back to the network balance. For example, cost 50
                         // turns balance 200 into 250.
                         for (int i = 0; i < dt.Rows.Count; i++)
-                            UpDateEloadBalance(Convert.ToInt32(dt.Rows[i][0]), -Convert.ToDouble(dt.Rows[i][1]));
+                            UpdateEloadBalance(Convert.ToInt32(dt.Rows[i][0]), -Convert.ToDouble(dt.Rows[i][1]));
                     }
                 }
             }
@@ -127,7 +127,7 @@ namespace Lanrovo
 
        
         //===================================Eload Network Balance=========================
-        private bool UpDateEloadBalance(int typeId, double cost)
+        private bool UpdateEloadBalance(int typeId, double cost)
         {
            
             // The eload type is mapped to its network, and that network's current balance is read

@@ -111,8 +111,7 @@ namespace Lanrovo
             string hour = d.Hour.ToString();
             string min = d.Minute.ToString();
             string sec = d.Second.ToString();
-            string result = year + "-" + month + "-" + day + " " + hour + ":" + min + ":" + sec;
-            return result;
+            return year + "-" + month + "-" + day + " " + hour + ":" + min + ":" + sec;
         }
     }
 }
