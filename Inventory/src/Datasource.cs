@@ -49,14 +49,14 @@ namespace Inventory
 
 		public bool ExecSQL(string sql)
 		{
-			OdbcCommand odbcc_ = new OdbcCommand();
-			odbcc_.Connection = odbcc;
-			odbcc_.CommandType = CommandType.Text;
-			odbcc_.CommandText = sql;
+			OdbcCommand odbcCommand = new OdbcCommand();
+			odbcCommand.Connection = odbcc;
+			odbcCommand.CommandType = CommandType.Text;
+			odbcCommand.CommandText = sql;
 
             try
             {
-                int N = odbcc_.ExecuteNonQuery();
+                int N = odbcCommand.ExecuteNonQuery();
                 if (N == 0)
                     return false;
             }
@@ -71,11 +71,11 @@ namespace Inventory
 
 		public bool ExecSQL(string sql, params object[] values)
 		{
-			OdbcCommand odbcc_ = CreateCommand(sql, values);
+			OdbcCommand odbcCommand = CreateCommand(sql, values);
 
             try
             {
-                int N = odbcc_.ExecuteNonQuery();
+                int N = odbcCommand.ExecuteNonQuery();
                 if (N == 0)
                     return false;
             }
@@ -90,14 +90,14 @@ namespace Inventory
 
 		public object ExecScalar(string sql)
 		{
-			OdbcCommand odbcc_ = new OdbcCommand();
-			odbcc_.Connection = odbcc;
-			odbcc_.CommandType = CommandType.Text;
-			odbcc_.CommandText = sql;
+			OdbcCommand odbcCommand = new OdbcCommand();
+			odbcCommand.Connection = odbcc;
+			odbcCommand.CommandType = CommandType.Text;
+			odbcCommand.CommandText = sql;
 			object o;
             try
             {
-                o = odbcc_.ExecuteScalar();
+                o = odbcCommand.ExecuteScalar();
             }
             catch (OdbcException odbce)
             {
@@ -110,11 +110,11 @@ namespace Inventory
 
 		public object ExecScalar(string sql, params object[] values)
 		{
-			OdbcCommand odbcc_ = CreateCommand(sql, values);
+			OdbcCommand odbcCommand = CreateCommand(sql, values);
 			object o;
             try
             {
-                o = odbcc_.ExecuteScalar();
+                o = odbcCommand.ExecuteScalar();
             }
             catch (OdbcException odbce)
             {
@@ -127,18 +127,18 @@ namespace Inventory
 
 		private OdbcCommand CreateCommand(string sql, object[] values)
 		{
-			OdbcCommand odbcc_ = new OdbcCommand();
-			odbcc_.Connection = odbcc;
-			odbcc_.CommandType = CommandType.Text;
-			odbcc_.CommandText = sql;
+			OdbcCommand odbcCommand = new OdbcCommand();
+			odbcCommand.Connection = odbcc;
+			odbcCommand.CommandType = CommandType.Text;
+			odbcCommand.CommandText = sql;
 
 			if (values != null)
 			{
 				foreach (object value in values)
-					odbcc_.Parameters.AddWithValue("?", value ?? string.Empty);
+					odbcCommand.Parameters.AddWithValue("?", value ?? string.Empty);
 			}
 
-			return odbcc_;
+			return odbcCommand;
 		}
 
 		public bool Connected

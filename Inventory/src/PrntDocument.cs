@@ -88,16 +88,16 @@ namespace Inventory
 			DrawText(g, pgNum.ToString() + " of " + pgCount.ToString(), new Font("Tahoma", 10), Brushes.Blue, new RectangleF(405, 1050, 0, 0), null);
 			DrawText(g, "Dradarix Solutions", new Font("Tahoma", 8), Brushes.LightGray, new RectangleF(50, 1075, 0, 0), null);
 			DrawText(g, "Printed: " + DateTime.Now.ToString(), new Font("Tahoma", 8), Brushes.LightGray, new RectangleF(650, 1075, 0, 0), null);
-			DrawRects4(ref g);
+			DrawRects(ref g);
 		}
 
-		private void DrawRects4(ref Graphics g)
+		private void DrawRects(ref Graphics g)
 		{
 			int[] width = new int[5] {110, 265, 70, 300, 155};
 			string str = string.Empty;
 			StringFormat f = new StringFormat();
 			Pen p = new Pen(Color.LightGray);
-			Brush brWhite = Brushes.Black;
+			Brush brBlack = Brushes.Black;
 			Font fText = new Font("Tahoma", 10);
 			Rectangle rect = new Rectangle();
 
@@ -144,7 +144,7 @@ namespace Inventory
 							f.Alignment = StringAlignment.Far;
 						}
 						
-						DrawText(g, str, fText, brWhite, rf, f);
+						DrawText(g, str, fText, brBlack, rf, f);
 					}
 					x = x + width[i];
 				}

@@ -73,9 +73,9 @@ namespace Inventory
 		public bool EditTransaction(int tid)
 		{
 			string strSQL = "SELECT * FROM TransactionItems WHERE TransactionId =" + tid;
-			DataTable dt_ = datasource.GetData(strSQL);
+			DataTable dt = datasource.GetData(strSQL);
 
-			if (dt_.Rows.Count == 0)
+			if (dt.Rows.Count == 0)
 			{
 				strSQL = "DELETE FROM Transactions WHERE Id =" + tid;
 				return datasource.ExecSQL(strSQL);
@@ -85,9 +85,9 @@ namespace Inventory
 				strSQL = "SELECT TypeId FROM Transactions WHERE Id =" + tid;
 				int typeId = Convert.ToInt32(datasource.ExecScalar(strSQL));
 
-				for (int i = 0; i < dt_.Rows.Count; i++)
+				for (int i = 0; i < dt.Rows.Count; i++)
 				{
-					UpdateTransactionItems(Convert.ToInt32(dt_.Rows[i][2]), typeId, Convert.ToInt32(dt_.Rows[i][3]));
+					UpdateTransactionItems(Convert.ToInt32(dt.Rows[i][2]), typeId, Convert.ToInt32(dt.Rows[i][3]));
 				}
 				
 				strSQL = "DELETE FROM TransactionItems WHERE TransactionId =" + tid;

@@ -15,7 +15,7 @@ namespace Inventory
 			double n = 0;
 			try
 			{
-				n = Convert.ToDouble((val));
+				n = Convert.ToDouble(val);
 			}
 			catch
 			{
@@ -47,8 +47,6 @@ namespace Inventory
 			if (ss == "")
 				return "";
 
-			string op = string.Empty;
-
 			ss = ss.Trim();
 			string[] v = ss.Split(".".ToCharArray());
 			ss = v[0];
@@ -59,8 +57,7 @@ namespace Inventory
 			{
 				for (int cc = 0; cc <= nn - 1; cc++)
 				{
-					op = ss.Insert(mm + (cc * 5), ", ");
-					ss = op;
+					ss = ss.Insert(mm + (cc * 5), ", ");
 				}
 
 				if (mm == 0)
