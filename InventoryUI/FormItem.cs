@@ -90,16 +90,16 @@ namespace InventoryUI
 
         private void ComboData(string table, string column)
         {
-            DataTable categories = infos.InfoList(table, column);
+            DataTable list = infos.InfoList(table, column);
             // An empty table leaves the combo's old entries in place rather than clearing it.
-            if (categories.Rows.Count > 0)
+            if (list.Rows.Count > 0)
             {
                 // Relies on each combo being named "cbo" plus the column name; renaming a combo
                 // makes the lookup return null and the next line throw.
                 ComboBox c = (ComboBox)Controls["cbo" + column];
                 c.Items.Clear();
-                for (int i = 0; i < categories.Rows.Count; i++)
-                    c.Items.Add(u.DisplayString(Convert.ToString(categories.Rows[i][1])));
+                for (int i = 0; i < list.Rows.Count; i++)
+                    c.Items.Add(u.DisplayString(Convert.ToString(list.Rows[i][1])));
             }
         }
 

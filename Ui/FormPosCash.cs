@@ -58,9 +58,9 @@ namespace Ui
 
 		private void btnCompute_Click(object sender, System.EventArgs e)
 		{
-			double i    = 0.00;
-			double g    = 0.00;
-			double d    = 0.00;
+			double fund      = 0.00;
+			double credit    = 0.00;
+			double disbursed = 0.00;
 			int iStart  = 0;
 			int iEnd    = 0;
 
@@ -68,11 +68,11 @@ namespace Ui
 			{
 				// All five entries are parsed before any query, so one bad entry stops the
 				// computation without a database call.
-				i       = System.Convert.ToDouble(u.Uncomma(txtInitFund.Text));
+				fund    = System.Convert.ToDouble(u.Uncomma(txtInitFund.Text));
 				iStart  = System.Convert.ToInt32(u.Uncomma(txtStart.Text));
 				iEnd    = System.Convert.ToInt32(u.Uncomma(txtEnd.Text));
-				g       = System.Convert.ToDouble(u.Uncomma(txtCreditPmt.Text));
-				d       = System.Convert.ToDouble(u.Uncomma(txtDisbursement.Text));
+				credit  = System.Convert.ToDouble(u.Uncomma(txtCreditPmt.Text));
+				disbursed = System.Convert.ToDouble(u.Uncomma(txtDisbursement.Text));
 			} 
 			catch	
 			{
@@ -80,25 +80,25 @@ namespace Ui
 				return;
 			}
 
-			double c = transaction.GetTotalCashSales(iStart, iEnd);
+			double cash = transaction.GetTotalCashSales(iStart, iEnd);
 		
 			// For example, cash sales of 5,000 plus an initial fund of 1,000 and credit payments
 			// of 500, less disbursements of 200, gives 6,300.
-			c += (i + g - d);
+			cash += (fund + credit - disbursed);
 			// The total is shown in the caption. Answering No leaves the form open so the entries
 			// can be edited and computed again.
-			DialogResult a = MessageBox.Show(this, "Do you want to continue?", "POS Cash: " + u.Comma(c.ToString()), MessageBoxButtons.YesNo);
+			DialogResult a = MessageBox.Show(this, "Do you want to continue?", "POS Cash: " + u.Comma(cash.ToString()), MessageBoxButtons.YesNo);
 
 			if (a == DialogResult.Yes) 
 			{
 				// The results are stored only after confirmation, so a cancelled dialog hands back
 				// zeros.
-				initFund     = i;
+				initFund     = fund;
 				trxStart     = iStart;
 				trxEnd       = iEnd;
-				creditPmt    = g;
-				disbursement = d;
-				totalCash    = c;
+				creditPmt    = credit;
+				disbursement = disbursed;
+				totalCash    = cash;
 
 				Close();
 			}

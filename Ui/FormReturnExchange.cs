@@ -16,7 +16,7 @@ namespace Ui
 		private System.Windows.Forms.Label lblDate;
 		private System.Windows.Forms.Button btnDate;
 		private System.Windows.Forms.Button btnCancel;
-		private System.Windows.Forms.Button btnPrint;
+		private System.Windows.Forms.Button btnView;
 		private System.Windows.Forms.DataGridViewTextBoxColumn Column1;
 		private System.Windows.Forms.DataGridViewTextBoxColumn dataGridViewTextBoxColumn2;
 		private System.Windows.Forms.DataGridViewTextBoxColumn dataGridViewTextBoxColumn3;
@@ -43,7 +43,7 @@ namespace Ui
 			transaction = new Lanrovo.Transaction(this.datasource);
 		}
 
-		private void FormItemList_Load(object sender, System.EventArgs e) 
+		private void FormReturnExchange_Load(object sender, System.EventArgs e) 
 		{
 			string  s = System.DateTime.Today.ToLongDateString();
 			lblDate.Text = s;
@@ -105,7 +105,7 @@ namespace Ui
 		}
 
 		/// <summary>
-		/// Enter views the selected row the same way as the View button. Escape (27) closes the
+		/// Enter views the selected row the same way as the View button. Escape closes the
 		/// dialog.
 		/// </summary>
 		private void grdItems_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
@@ -115,17 +115,17 @@ namespace Ui
 			int i = grdItems.CurrentRow.Index;
 
 			if (e.KeyData == Keys.Alt) return;
-			if (e.KeyValue == 27) Close();
+			if (e.KeyCode == Keys.Escape) Close();
 
-			if (e.KeyValue == 13) 
+			if (e.KeyCode == Keys.Enter) 
 			{
-				btnPrint_Click(null, null);
+				btnView_Click(null, null);
 			}
 
 			return;
 		}
 
-		private void btnPrint_Click(object sender, System.EventArgs e)
+		private void btnView_Click(object sender, System.EventArgs e)
 		{
 			if (grdItems.RowCount == 0) return;
 
@@ -170,7 +170,7 @@ namespace Ui
 			lblDate = new System.Windows.Forms.Label();
 			btnDate = new System.Windows.Forms.Button();
 			btnCancel = new System.Windows.Forms.Button();
-			btnPrint = new System.Windows.Forms.Button();
+			btnView = new System.Windows.Forms.Button();
 			((System.ComponentModel.ISupportInitialize)(grdItems)).BeginInit();
 			this.SuspendLayout();
 			// 
@@ -300,17 +300,17 @@ namespace Ui
 			btnCancel.UseVisualStyleBackColor = false;
 			btnCancel.Click += new System.EventHandler(btnCancel_Click);
 			// 
-			// btnPrint
+			// btnView
 			// 
-			btnPrint.BackColor = System.Drawing.Color.SteelBlue;
-			btnPrint.ForeColor = System.Drawing.Color.White;
-			btnPrint.Location = new System.Drawing.Point(326, 450);
-			btnPrint.Name = "btnPrint";
-			btnPrint.Size = new System.Drawing.Size(96, 25);
-			btnPrint.TabIndex = 4;
-			btnPrint.Text = "View";
-			btnPrint.UseVisualStyleBackColor = false;
-			btnPrint.Click += new System.EventHandler(btnPrint_Click);
+			btnView.BackColor = System.Drawing.Color.SteelBlue;
+			btnView.ForeColor = System.Drawing.Color.White;
+			btnView.Location = new System.Drawing.Point(326, 450);
+			btnView.Name = "btnView";
+			btnView.Size = new System.Drawing.Size(96, 25);
+			btnView.TabIndex = 4;
+			btnView.Text = "View";
+			btnView.UseVisualStyleBackColor = false;
+			btnView.Click += new System.EventHandler(btnView_Click);
 			// 
 			// FormReturnExchange
 			// 
@@ -319,7 +319,7 @@ namespace Ui
 			this.BackColor = System.Drawing.Color.WhiteSmoke;
 			this.CancelButton = btnCancel;
 			this.ClientSize = new System.Drawing.Size(435, 487);
-			this.Controls.Add(this.btnPrint);
+			this.Controls.Add(this.btnView);
 			this.Controls.Add(this.btnDate);
 			this.Controls.Add(this.lblDate);
 			this.Controls.Add(this.grdItems);
@@ -334,7 +334,7 @@ namespace Ui
 			this.SizeGripStyle = System.Windows.Forms.SizeGripStyle.Hide;
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
 			this.Text = "Return/Exchange Transaction ";
-			this.Load += new System.EventHandler(this.FormItemList_Load);
+			this.Load += new System.EventHandler(this.FormReturnExchange_Load);
 			((System.ComponentModel.ISupportInitialize)(grdItems)).EndInit();
 			this.ResumeLayout(false);
 			this.PerformLayout();

@@ -151,7 +151,7 @@ namespace Tests
                 Screen.On("FormReturnExchange", f =>
                 {
                     Select(f, "grdItems", 0, today.ToString());
-                    Screen.Click(f, "btnPrint");
+                    Screen.Click(f, "btnView");
                 }),
                 Screen.On("FormMain", m => m.Close()));
             Assert.Equal("Transaction " + today + ", new transaction " + todayNew, Screen.Get<Label>(main, "lblResult").Text);
